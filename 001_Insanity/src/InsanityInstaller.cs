@@ -1,0 +1,112 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.ServiceProcess;
+using System.Configuration.Install;
+using System.ComponentModel;
+using Microsoft.Win32;
+using System.Diagnostics;
+
+/// <summary>
+/// RunInstaller(true) lets InstallUtil and setup projects find and run this installer class.
+/// </summary>
+[RunInstaller(true)]
+public class InsanityInstaller : Installer
+{
+    private string CurrPath;
+    public InsanityInstaller()
+    {
+        // Every default path and tool below is resolved against the folder holding this assembly.
+        CurrPath =Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+        this.Committed += new InstallEventHandler(MyInstaller_Committed);
+        this.Committing += new InstallEventHandler(MyInstaller_Committing);
+        this.BeforeUninstall += new InstallEventHandler(InsanityInstaller_BeforeUninstall);
+    }
+    /// <summary>
+    /// Each setting is rewritten only when the stored path is missing on disk, so valid user
+    /// choices survive reinstall. Any exception, including an absent Insanity key, is swallowed and
+    /// nothing is written.
+    /// </summary>
+    private void InitialAutoConfig()
+    {
+        try
+        {
+            RegistryKey MyReg = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity", true);
+            // The fallback names a path that is not expected to exist, so an absent value is
+            // treated like a stale one.
+            if (!Directory.Exists(MyReg.GetValue("BackupDir", @"C:\nonexistantdir\").ToString()))
+                MyReg.SetValue("BackupDir", CurrPath + @"\GbakArc\", RegistryValueKind.String);
+            if (!Directory.Exists(MyReg.GetValue("N_BackupDir", @"C:\nonexistantdir2\").ToString()))
+                MyReg.SetValue("N_BackupDir", CurrPath + @"\NBackupArc\", RegistryValueKind.String);
+            if (!Directory.Exists(MyReg.GetValue("TempDir", @"C:\nonexistanttempdir\").ToString()))
+                MyReg.SetValue("TempDir", CurrPath + @"\Temp\", RegistryValueKind.String);
+            if (!File.Exists(MyReg.GetValue("LogPos", @"C:\nonexistantlogfile.log").ToString()))
+                MyReg.SetValue("LogPos", CurrPath + @"\insanity.log");
+            if (!File.Exists(MyReg.GetValue("GbakPos", @"C:\nonexistantgbak.exe").ToString()))
+                MyReg.SetValue("GbakPos", CurrPath + @"\gbak.exe");
+            if (!File.Exists(MyReg.GetValue("NbackupPos", @"C:\nonexistantnbackup.exe").ToString()))
+                MyReg.SetValue("NbackupPos", CurrPath + @"\nbackup.exe");
+            MyReg.Flush();
+            MyReg.Close();
+        }
+        catch {}
+    }
+
+    void InsanityInstaller_BeforeUninstall(object sender, InstallEventArgs e)
+    {
+        RemoveExistringService();
+    }
+
+    void RemoveExistringService()
+    {
+        try
+        {
+            // If no service has this name, reading Status throws and the InstallUtil removal below
+            // is skipped.
+            ServiceController isSvcControll = new ServiceController("Isanity");
+            isSvcControll.Refresh();
+            if (isSvcControll.Status == ServiceControllerStatus.Running)
+                isSvcControll.Stop();
+            isSvcControll.Close();
+            // Quotes keep the service path as one argument when the install folder contains
+            // spaces.
+            ProcessStartInfo RemovePsi = new ProcessStartInfo(CurrPath + @"\InstallUtil.exe","\"" + CurrPath + @"\InsanityService.exe"+"\"" + " -u");
+            RemovePsi.WindowStyle = ProcessWindowStyle.Hidden;
+            Process RemoveProc = Process.Start(RemovePsi);
+            RemoveProc.WaitForExit();    
+        }
+        catch{}
+    }
+
+    private void MyInstaller_Committing(object sender, InstallEventArgs e)
+    {
+        
+    }
+    /// <summary>
+    /// Defaults are written first and any old registration is removed before InstallUtil registers
+    /// the service again. Errors here are not caught.
+    /// </summary>
+    private void MyInstaller_Committed(object sender, InstallEventArgs e)
+    {
+        InitialAutoConfig();
+        RemoveExistringService();
+        ProcessStartInfo psi = new ProcessStartInfo(CurrPath + @"\InstallUtil.exe", "\"" + CurrPath + @"\InsanityService.exe" + "\"");
+        psi.WindowStyle = ProcessWindowStyle.Hidden;
+        Process proc = Process.Start(psi);
+        proc.WaitForExit();    
+    }
+    public override void Install(IDictionary savedState)
+    {
+        base.Install(savedState);
+    }
+    public override void Commit(IDictionary savedState)
+    {
+        base.Commit(savedState);
+    }
+    public override void Rollback(IDictionary savedState)
+    {
+        base.Rollback(savedState);
+    }
+}

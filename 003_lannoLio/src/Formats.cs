@@ -1,0 +1,55 @@
+using System;
+using System.Threading;
+
+namespace lannoLio
+{
+  public static class Formats
+  {
+    private enum ME
+    {
+      B,
+      KB,
+      MB,
+      GB,
+      TB
+    }
+    
+    public static bool IsSmaller(string A, string B)
+    {
+      if(A == null || B == null)
+        throw new Exception("Cannot compare null string!");
+      int MIN_len = A.Length, CurLen = B.Length;
+
+      if(MIN_len != CurLen)
+        return MIN_len > CurLen;
+
+      MIN_len = 0;
+
+      while(MIN_len < CurLen)
+      {
+        if(A[MIN_len] != B[MIN_len])
+          return A[MIN_len] > B[MIN_len];
+        MIN_len++;
+      }
+
+      // not smaller, but equal
+      return true;
+    }
+
+    public static string AbsSize(double Bytes)
+    {
+      int me = 0;
+      while(Bytes > 1024)
+      {
+        me++;
+        Bytes/=1024;
+      }
+      return Math.Round(Bytes, 2).ToString(Thread.CurrentThread.CurrentCulture) + " " + Enum.GetName(typeof(ME), me);
+    }
+
+    public static string TimeSpanToString(TimeSpan TS)
+    {
+      return (DateTime.Parse(TS.ToString(), Thread.CurrentThread.CurrentCulture)).ToString("HH:mm:ss", Thread.CurrentThread.CurrentCulture);
+    }
+  }
+}
