@@ -33,7 +33,9 @@ public class InsanityInstaller : Installer
     {
         try
         {
-            RegistryKey MyReg = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity", true);
+            RegistryKey MyReg = Registry.LocalMachine.CreateSubKey(@"software\callaren\Insanity");
+            if (MyReg.GetValue("ConfigVersion") == null)
+                MyReg.SetValue("ConfigVersion", "2.0.0", RegistryValueKind.String);
             // The fallback names a path that is not expected to exist, so an absent value is
             // treated like a stale one.
             if (!Directory.Exists(MyReg.GetValue("BackupDir", @"C:\nonexistantdir\").ToString()))

@@ -156,11 +156,11 @@ namespace Insanity
             this.gbConnectInfo.SuspendLayout();
             this.nudFbPort.BeginInit();
             this.tabPage2.SuspendLayout();
-            this.dgvLimits.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvLimits)).BeginInit();
             this.nudLVL.BeginInit();
             this.gbAutoGen.SuspendLayout();
             this.nudAutoGenLvl.BeginInit();
-            this.ep1.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ep1)).BeginInit();
             this.SuspendLayout();
             // 
             // tabControl1
@@ -813,12 +813,12 @@ namespace Insanity
             this.nudFbPort.EndInit();
             this.tabPage2.ResumeLayout(false);
             this.tabPage2.PerformLayout();
-            this.dgvLimits.EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvLimits)).EndInit();
             this.nudLVL.EndInit();
             this.gbAutoGen.ResumeLayout(false);
             this.gbAutoGen.PerformLayout();
             this.nudAutoGenLvl.EndInit();
-            this.ep1.EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ep1)).EndInit();
             this.ResumeLayout(false);
 
         }
@@ -890,7 +890,7 @@ namespace Insanity
 
                 // The combo box is refilled with the databases the server reports, and its typed
                 // text is then used as the database to open.
-                foreach (string s in fbServInfo.DatabasesInfo.Databases)
+                foreach (string s in fbServInfo.GetDatabasesInfo().Databases)
                 {
                     cbKnownDatabases.Items.Add(s);
                 }
@@ -906,25 +906,25 @@ namespace Insanity
                     string s = string.Format("Базата е с физическа версия {0}.{1}\nРазмерът на страницата е {10}\nРазмер в страници : {2}\nНай-стара транзакция : {3}\n" +
                         "Най-стара интересна транзакция : {4}\nСледваща транзакция : {5}\nВ момента има {6} активни потребителя и {7} активни транзакции\n" +
                         "Върху базата са извършени {8} четения и {9} записа\nБазата се прочиства на интервал : {11}\nВ момента базата заема {12} от системната памет",
-                            info.OdsVersion.ToString(),
-                            info.OdsMinorVersion.ToString(),
-                            info.DatabaseSizeInPages.ToString(),
-                            info.OldestTransaction.ToString(),
-                            info.OldestActiveTransaction.ToString(),
-                            info.NextTransaction.ToString(),
-                            info.ActiveUsers.Count.ToString(),
-                            info.ActiveTransactions.ToString(),
-                            info.Reads.ToString(),
-                            info.Writes.ToString(),
-                            info.PageSize.ToString(),
-                            info.SweepInterval.ToString(),
-                            lannoLio.Formats.AbsSize(info.CurrentMemory));
-                    MessageBox.Show(this, s, info.ServerVersion + " " + info.ServerClass, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                            info.GetOdsVersion().ToString(),
+                            info.GetOdsMinorVersion().ToString(),
+                            info.GetDatabaseSizeInPages().ToString(),
+                            info.GetOldestTransaction().ToString(),
+                            info.GetOldestActiveTransaction().ToString(),
+                            info.GetNextTransaction().ToString(),
+                            info.GetActiveUsers().Count.ToString(),
+                            info.GetActiveTransactionsCount().ToString(),
+                            info.GetReads().ToString(),
+                            info.GetWrites().ToString(),
+                            info.GetPageSize().ToString(),
+                            info.GetSweepInterval().ToString(),
+                            lannoLio.Formats.AbsSize(info.GetCurrentMemory()));
+                    MessageBox.Show(this, s, info.GetServerVersion() + " " + info.GetServerClass(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 
                     // The server version is expected to look like "V2.1.3.18185". The major number
                     // is taken from a single digit, so two-digit majors are not matched the same
                     // way.
-                    Match m = Regex.Match(info.ServerVersion, @"V(\d)\.(\d)\.(\d)\.(\d+)");
+                    Match m = Regex.Match(info.GetServerVersion(), @"V(\d)\.(\d)\.(\d)\.(\d+)");
 
                     if (m.Success)
                     {
@@ -945,12 +945,12 @@ namespace Insanity
 
                             // The ODS checks only warn the user. They never stop the dialog or
                             // change any settings.
-                            if (info.OdsVersion < 11)
+                            if (info.GetOdsVersion() < 11)
                             {
                                 MessageBox.Show(this, "Физическата версия на базата е по-малка от 11!\nМоля извършете дефрагментиране, ако желаете да използвате nbackup.exe!",
                                     "Важно", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                             }
-                            else if (info.OdsVersion == 11 && info.OdsMinorVersion < 1)
+                            else if (info.GetOdsVersion() == 11 && info.GetOdsMinorVersion() < 1)
                             {
                                 MessageBox.Show(this, "Физическата версия на базата е по-малка от 11.1!\nМоля извършете дефрагментиране!",
                                     "Важно", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
@@ -1349,7 +1349,7 @@ namespace Insanity
                 cbKnownDatabases.Items.Clear();
 
                 fbServInfo.ConnectionString = csBuilder.ConnectionString;
-                foreach (string s in fbServInfo.DatabasesInfo.Databases)
+                foreach (string s in fbServInfo.GetDatabasesInfo().Databases)
                 {
                     cbKnownDatabases.Items.Add(s);
                 }
