@@ -82,7 +82,7 @@ namespace InsanityService
                 }
                 SendSyslogLine("Service is starting", 0);
 
-                DriveInfo diSysDrive = new DriveInfo(Path.GetPathRoot(Environment.SystemDirectory));
+                DriveInfo diSysDrive = new DriveInfo(Path.GetPathRoot(Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.DirectorySeparatorChar.ToString()));
                 if (diSysDrive.AvailableFreeSpace < 200 * 1024 * 1024)
                 { 
                     FileTools.WriteLineToFile("Less than 200MB available on system drive!", ServiceStatusData.LogPos, false);
@@ -133,7 +133,7 @@ namespace InsanityService
                 dacl.AddAccess(AccessControlType.Allow, AllAccessSID, -1, InheritanceFlags.None, PropagationFlags.None);
 
                 CommonSecurityDescriptor secDesc = new CommonSecurityDescriptor(false, false, ControlFlags.OwnerDefaulted | ControlFlags.GroupDefaulted | ControlFlags.DiscretionaryAclPresent, null, null, null, dacl);
-                channel = new IpcServerChannel(properties, null, secDesc);
+                channel = CreateChannel(properties, secDesc);
                 ChannelServices.RegisterChannel(channel, false);
 
                 RemotingConfiguration.RegisterWellKnownServiceType(typeof(ServiceStatusClass),
@@ -144,6 +144,25 @@ namespace InsanityService
                 FileTools.WriteLineToFile(ex.ToString(), ServiceStatusData.LogPos, false);
                 Stop();
             }
+        }
+
+        static IpcServerChannel CreateChannel(System.Collections.IDictionary properties, CommonSecurityDescriptor secDesc)
+        {
+            try
+            {
+                return CreateSecuredChannel(properties, secDesc);
+            }
+            catch (MissingMethodException)
+            {
+                // Mono has no constructor that takes a security descriptor.
+                return new IpcServerChannel(properties, null);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static IpcServerChannel CreateSecuredChannel(System.Collections.IDictionary properties, CommonSecurityDescriptor secDesc)
+        {
+            return new IpcServerChannel(properties, null, secDesc);
         }
 
         void FTP_Watcher()

@@ -326,7 +326,7 @@ namespace lannoLio
                         Interlocked.Exchange( ref sGbakPos, (string)reg.GetValue( "GbakPos", @"C:\Program Files\Firebird\Firebird_2_0\bin\gbak.exe" ) );
                         Interlocked.Exchange( ref sNBackupPos, (string)reg.GetValue( "NbackupPos", @"C:\Program Files\Firebird\Firebird_2_0\bin\nbackup.exe" ) );
                         sFTP_URL = string.Format( System.Threading.Thread.CurrentThread.CurrentCulture, "ftp://{0}:{1}@{2}/",
-                            (string)reg.GetValue( "FTP_User", "user" ), Security.DecryptStr( (string)reg.GetValue( "FTP_Pass", "<ENCRYPTED_DEFAULT_PASSWORD>" ), "<ENCRYPTION_KEY>" ),
+                            (string)reg.GetValue( "FTP_User", "user" ), Security.DecryptStr( (string)reg.GetValue( "FTP_Pass", "" ), "ENCRYPTION_KEY_PLACEHOLDER" ),
                             (string)reg.GetValue( "FTP_Path", "ftp.example" ) );
                         sFS_MirrorPath = (string)reg.GetValue( "FS_MirrorPath", @"D:\backupsmirror\" );
                         iFTP_Retry = (int)reg.GetValue( "FTP_Retry", 0 );
@@ -421,7 +421,7 @@ namespace lannoLio
                             if ( bLocalDatabase )
                             {
                                 string sUser = (string)reg.GetValue( "FbUser", "SYSDBA" );
-                                string sPass = Security.DecryptStr( (string)reg.GetValue( "FbPass", "<ENCRYPTED_DEFAULT_PASSWORD>" ), "<ENCRYPTION_KEY>" );
+                                string sPass = Security.DecryptStr( (string)reg.GetValue( "FbPass", "" ), "ENCRYPTION_KEY_PLACEHOLDER" );
                                 string sPath = (string)reg.GetValue( "FbPath", "aton.fdb" );
                                 this.sRunString = string.Format( sRunStringPattern, sUser, sPass, sTemp, sPath, "{0}", "{1}" );
                                 // Doubled braces survive this Format as {0} and {1}.
@@ -436,7 +436,7 @@ namespace lannoLio
                                 this.sRunString = string.Format(
                                     sRunStringPattern,
                                     (string)reg.GetValue( "FbUser", "SYSDBA" ),
-                                    Security.DecryptStr( (string)reg.GetValue( "FbPass", "<ENCRYPTED_DEFAULT_PASSWORD>" ), "<ENCRYPTION_KEY>" ),
+                                    Security.DecryptStr( (string)reg.GetValue( "FbPass", "" ), "ENCRYPTION_KEY_PLACEHOLDER" ),
                                     sTemp,
                                     (string)reg.GetValue( "FbPath", "aton.fdb" ),
                                     "{0}",
@@ -782,7 +782,7 @@ namespace lannoLio
                                 {
                                     sBackUp = Path.ChangeExtension( sBackUp, ".lzma" );
                                     SetStatus( "Compressing (lzma) " + sBackUp );
-                                    FileCompression.CompressFile( fi.FullName, sBackUp, LZMA_Properties, null );
+                                    FileCompression.CompressFile( fi.FullName, sBackUp, (object[])LZMA_Properties.Clone(), null );
                                 }
                                 else
                                 {
@@ -869,7 +869,7 @@ namespace lannoLio
                                 {
                                     sBackUp = Path.ChangeExtension( sBackUp, ".lzma" );
                                     SetStatus( "Compressing (lzma) " + sBackUp );
-                                    FileCompression.CompressFile( fi.FullName, sBackUp, LZMA_Properties, null );
+                                    FileCompression.CompressFile( fi.FullName, sBackUp, (object[])LZMA_Properties.Clone(), null );
                                 }
                                 else
                                 {

@@ -428,6 +428,7 @@ namespace Insanity
             // 
             // dgvLimits
             // 
+            this.dgvLimits.AllowUserToAddRows = false;
             this.dgvLimits.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dgvLimits.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.lvl,
@@ -1143,7 +1144,7 @@ namespace Insanity
                 txtFbUser.Text = (string)Reg.GetValue("FbUser", "SYSDBA");
                 // The stored password is encrypted, and decryption uses the same key string that
                 // saving uses. Both must stay in step.
-                txtFbPass.Text = lannoLio.Security.DecryptStr((string)Reg.GetValue("FbPass", "/M2vXoqSc/rzEn4sPCeq2A=="), "ENCRYPTION_KEY_PLACEHOLDER");
+                txtFbPass.Text = lannoLio.Security.DecryptStr((string)Reg.GetValue("FbPass", ""), "ENCRYPTION_KEY_PLACEHOLDER");
 
                 cbKnownDatabases.Text = (string)Reg.GetValue("FbPath", "aton.fdb");
 
@@ -1152,9 +1153,8 @@ namespace Insanity
                 {
                     int offset = 0;
                     int len = h.Length;
-                    // Strings of 12 characters or fewer are ignored, so a saved timetable with
-                    // exactly one entry (11 characters) is not read back.
-                    if (len > 12)
+                    // Strings shorter than one 11-character entry are ignored.
+                    if (len >= 11)
                     {
                         lvTimes.BeginUpdate();
 

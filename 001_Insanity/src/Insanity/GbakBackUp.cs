@@ -204,7 +204,7 @@ namespace Insanity
 				BackUpDir=(string)RK.GetValue("BackupDir","C:\\backups\\");
 				txtTempDir.Text=(string)RK.GetValue("TempDir","C:\\temp\\");
 				txtFBUser.Text=(string)RK.GetValue("N_FB_User","SYSDBA");
-				txtFBPass.Text= Security.DecryptStr((string)RK.GetValue("N_FB_Pass","<encrypted-default-password>"),"<encryption-key>");//декриптираме паролата за база данни
+				txtFBPass.Text= Security.DecryptStr((string)RK.GetValue("N_FB_Pass",""),"ENCRYPTION_KEY_PLACEHOLDER");//декриптираме паролата за база данни
 				int NBACKUPCOUNTS=(int)RK.GetValue("NBackupCounts",0);
 				if(cbFbPath.Items.Count>0)
 				{
@@ -466,7 +466,7 @@ namespace Insanity
 			DataGridViewRow R=P.dgvBackUpInfos.SelectedRows[0];
 			txtFBHost.Text=(string)R.Cells[0].Value;
 			txtFBUser.Text=(string)R.Cells[1].Value;
-			txtFBPass.Text=Security.DecryptStr((string)R.Cells[2].Value,"<encryption-key>");
+			txtFBPass.Text=Security.DecryptStr((string)R.Cells[2].Value,"ENCRYPTION_KEY_PLACEHOLDER");
 			cbFbPath.Text=(string)R.Cells[3].Value;
 		}//button1_Click
 		#endregion

@@ -130,7 +130,7 @@ namespace Insanity
             if (!Program.MasterOfDisasterHasStartedInsanity) return;
             if (e.Alt && e.KeyCode == Keys.S)
                 MessageBox.Show(this, (String)dgvBackUpInfos[2, dgvBackUpInfos.SelectedCells[0].RowIndex].Value,
-                    Security.DecryptStr((String)dgvBackUpInfos[2, dgvBackUpInfos.SelectedCells[0].RowIndex].Value, "<DECRYPTION_KEY>"), MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
+                    Security.DecryptStr((String)dgvBackUpInfos[2, dgvBackUpInfos.SelectedCells[0].RowIndex].Value, "ENCRYPTION_KEY_PLACEHOLDER"), MessageBoxButtons.OK,MessageBoxIcon.Asterisk);
 
         }
 

@@ -1024,7 +1024,7 @@ namespace Insanity
                 txtTempDir.Text = (string)rk.GetValue("TempDir", @"C:\temp\");
                 CompressionLvl = (int)rk.GetValue("CompressionLevel", 6);
                 txtFBNUser.Text = (string)rk.GetValue("N_FB_User", "SYSDBA");
-                txtFBNPass.Text = Security.DecryptStr((string)rk.GetValue("N_FB_Pass", "ENCRYPTED_DEFAULT_PASSWORD_PLACEHOLDER"), "DECRYPTION_KEY_PLACEHOLDER");
+                txtFBNPass.Text = Security.DecryptStr((string)rk.GetValue("N_FB_Pass", ""), "ENCRYPTION_KEY_PLACEHOLDER");
                 LogPos = (string)rk.GetValue("LogPos", @"C:\backups.log");
                 txtNbackup.Text = (string)rk.GetValue("NbackupPos", @"C:\Program Files\Firebird\Firebird_2_0\bin\nbackup.exe");
             }

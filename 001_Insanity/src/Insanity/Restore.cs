@@ -90,7 +90,7 @@ namespace Insanity
 
             // The stored password is encrypted and is decrypted with the same key used in
             // btnGiveMeList_Click.
-            txtFB_Pass.Text = lannoLio.Security.DecryptStr((string)K.GetValue("FB_Pass", "/M2vXoqSc/rzEn4sPCeq2A=="), "CHANGEME");
+            txtFB_Pass.Text = lannoLio.Security.DecryptStr((string)K.GetValue("FB_Pass", ""), "ENCRYPTION_KEY_PLACEHOLDER");
             txtFB_Path.Text = (string)K.GetValue("FB_N_Path", "aton.fdb");
             txtFB_User.Text = (string)K.GetValue("FB_N_User", "SYSDBA");
             txtTemp.Text = (string)K.GetValue("TempDir", @"C:\temp\");
@@ -423,7 +423,7 @@ namespace Insanity
             txtFB_Host.Text = (string)Current.Cells[0].Value;
             txtFB_User.Text = (string)Current.Cells[1].Value;
             // Passwords in the list are stored encrypted, the same way as in the registry.
-            txtFB_Pass.Text = lannoLio.Security.DecryptStr((string)Current.Cells[2].Value, "CHANGEME");
+            txtFB_Pass.Text = lannoLio.Security.DecryptStr((string)Current.Cells[2].Value, "ENCRYPTION_KEY_PLACEHOLDER");
             txtFB_Path.Text = (string)Current.Cells[3].Value;
         }
 

@@ -80,17 +80,17 @@ namespace Insanity
         {
             try {
                 bool OK = true;
-                // The level is the single digit right after the last "\lvl" in the path, so
+                // The level is the single digit right after the last "\lvl" ("/lvl" on Unix) in the path, so
                 // "C:\backups\lvl3\a.zip" gives 3. A file outside such a folder has no known
                 // level, so the user is asked for it.
-                if (UserGivenFile.LastIndexOf("\\lvl") == -1){
+                if (UserGivenFile.LastIndexOf(Path.DirectorySeparatorChar + "lvl") == -1){
                     MessageBox.Show(this, "Посоченият архив не се намира в подразбиращите се директории и нивото му не се подразбира!", "Предупреждение", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     // Clearing OK skips the automatic search for lower levels and the chronology
                     // check, because there is no sibling "lvlN" folder to search. The user then
                     // has to pick the lower levels by hand.
                     OK = false;
                     if (!UserInputDialog.GetInt32(ref UserGivenFileLvl)) return;                            
-                }else if (!Int32.TryParse(UserGivenFile.Substring(UserGivenFile.LastIndexOf("\\lvl") + 4, 1), out UserGivenFileLvl) ||
+                }else if (!Int32.TryParse(UserGivenFile.Substring(UserGivenFile.LastIndexOf(Path.DirectorySeparatorChar + "lvl") + 4, 1), out UserGivenFileLvl) ||
                           UserGivenFileLvl < 0 || UserGivenFileLvl > 4) return;
                 
                 FileInfo tFileInfo = new FileInfo(UserGivenFile);
@@ -205,7 +205,7 @@ namespace Insanity
                     txtTempDir.Text = (string)rk.GetValue("TempDir", @"C:\temp\");
                     cbFBNPath.Text = (string)rk.GetValue("N_FB_Path", @"C:\program files\dalvodor\aton\aton.fdb");
                     txtFBNUser.Text = (string)rk.GetValue("N_FB_User", @"SYSDBA");
-                    txtFBNPass.Text = Security.DecryptStr((string)rk.GetValue("N_FB_Pass", @"<default-encrypted-password>"), @"<decryption-key>");
+                    txtFBNPass.Text = Security.DecryptStr((string)rk.GetValue("N_FB_Pass", ""), "ENCRYPTION_KEY_PLACEHOLDER");
                     txtNbackup.Text = (string)rk.GetValue("NbackupPos", @"C:\Program Files\Firebird\Firebird_2_0\bin\nbackup.exe");
                 }
                 using (rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity\schedules", true))

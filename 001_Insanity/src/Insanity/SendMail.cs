@@ -877,7 +877,7 @@ namespace Insanity
 			this.txtUser.Text = (string)InsanityKey.GetValue("SendMailUser", "");
 			// The stored password is decrypted before display. An absent value passes an empty
 			// string to DecryptStr.
-			this.txtPass.Text = Security.DecryptStr((string)InsanityKey.GetValue("SendMailPass", ""), "KEY_HERE");
+			this.txtPass.Text = Security.DecryptStr((string)InsanityKey.GetValue("SendMailPass", ""), "ENCRYPTION_KEY_PLACEHOLDER");
 			this.txtServer.Text = (string)InsanityKey.GetValue("SendMailSmtpServer", "mailhost.example");
 			InsanityKey.Close();
 		}

@@ -123,11 +123,11 @@ namespace Insanity
 
             // The key is opened for writing, and a missing key makes key null, so the reads that
             // follow throw.
-            RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("software\\examplevendor\\Insanity", true);
+            RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("software\\callaren\\Insanity", true);
             txtTempDir.Text = (string)key.GetValue("TempDir");
             txtFTP_MirrorPath.Text = (string)key.GetValue("FTP_Path", "");
             txtFTP_MirrorUser.Text = (string)key.GetValue("FTP_User", "");
-            txtFTP_MirrorPass.Text = lannoLio.Security.DecryptStr((string)key.GetValue("FTP_Pass", ""), "REG_ENCRYPTION_KEY");
+            txtFTP_MirrorPass.Text = lannoLio.Security.DecryptStr((string)key.GetValue("FTP_Pass", ""), "ENCRYPTION_KEY_PLACEHOLDER");
             key.Close();
         }
 
