@@ -187,7 +187,7 @@ namespace lannoLio
         if(BackUpPath.Length == 0)
           return false;
         
-        string Command = String.Format(" -R -USER {0} -PASSWORD {1} -Z -V {2} {3} {4} {5} {6} {7} -P {8} {9}:{10} {11}",
+        string Command = String.Format(" -R -USER {0} -PASSWORD {1} -Z -V {2} {3} {4} {5} {6} {7} -P {8} {11} {9}:{10}",
                                        QuoteArg(User), QuoteArg(Pass), ((Ovr) ? "-REP" : "-C"), ((DeactivateIndexes) ? "-I" : ""),
                                        ((NoShadows) ? "-K" : ""), ((NoValidity) ? "-N" : ""), ((OneAtTime) ? "-O" : ""),
                                        ((UseAllSpace) ? "-USE_" : ""), PageSize.ToString(), QuoteArg(Host), QuoteArg(Path), QuoteArg(BackUpPath));
