@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using lannoLio;
 using System.Windows.Forms;
 using FirebirdSql.Data.FirebirdClient;
 using Microsoft.Win32;
@@ -90,6 +92,7 @@ public static class TestEnv
             K.SetValue("FTP_Path", "127.0.0.1:2121");
             K.SetValue("FTP_User", "insanity");
             K.SetValue("FTP_Pass", lannoLio.Security.EncryptStr("insanity", Key));
+            K.CreateSubKey("schedules").Close();
         }
         Directory.CreateDirectory(Dir + "Temp/");
     }
@@ -106,13 +109,24 @@ public static class TestEnv
         return (T)Target.GetType().GetField(Field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Target);
     }
 
+    public static void StopWorker(InsanityWorker W)
+    {
+        W.Stop();
+        Thread T = Get<Thread>(W, "thrdMain");
+        if (T != null && T.IsAlive)
+        {
+            T.Abort();
+            T.Join();
+        }
+    }
+
     public static void WaitFor(Func<bool> Done, int Seconds)
     {
         DateTime End = DateTime.Now.AddSeconds(Seconds);
         while (!Done() && DateTime.Now < End)
         {
             Application.DoEvents();
-            System.Threading.Thread.Sleep(100);
+            Thread.Sleep(100);
         }
     }
 }
@@ -123,7 +137,7 @@ public static class TestEnv
 /// </summary>
 public sealed class DialogAnswerer : IDisposable
 {
-    readonly Timer Ticker = new Timer { Interval = 200 };
+    readonly System.Windows.Forms.Timer Ticker = new System.Windows.Forms.Timer { Interval = 200 };
     public readonly List<string> Captions = new List<string>();
 
     public DialogAnswerer(string Answer)
@@ -135,7 +149,9 @@ public sealed class DialogAnswerer : IDisposable
                 if (F.GetType().Name != "MessageBoxForm" || !F.Visible)
                     continue;
                 List<Button> Buttons = F.Controls.OfType<Button>().ToList();
-                Button B = Buttons.FirstOrDefault(x => x.Text.Replace("&", "") == Answer) ?? Buttons.First();
+                Button B = Buttons.FirstOrDefault(x => x.Text.Replace("&", "") == Answer) ?? Buttons.FirstOrDefault();
+                if (B == null)
+                    continue;
                 Captions.Add(F.Text);
                 B.PerformClick();
             }

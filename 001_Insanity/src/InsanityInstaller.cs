@@ -36,6 +36,7 @@ public class InsanityInstaller : Installer
             RegistryKey MyReg = Registry.LocalMachine.CreateSubKey(@"software\callaren\Insanity");
             if (MyReg.GetValue("ConfigVersion") == null)
                 MyReg.SetValue("ConfigVersion", "2.0.0", RegistryValueKind.String);
+            MyReg.CreateSubKey("schedules").Close();
             // The fallback names a path that is not expected to exist, so an absent value is
             // treated like a stale one.
             if (!Directory.Exists(MyReg.GetValue("BackupDir", @"C:\nonexistantdir\").ToString()))

@@ -336,7 +336,7 @@ namespace Insanity
                 csb.UserID = txtFB_User.Text;
                 csb.Password = txtFB_Pass.Text;
                 // The embedded client library is expected next to the executable.
-                csb.ClientLibrary = Path.GetDirectoryName(Application.ExecutablePath.ToString()) + "\\fbembed.dll";
+                csb.ClientLibrary = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath.ToString()), "fbembed.dll");
                 csb.ServerType = FirebirdSql.Data.FirebirdClient.FbServerType.Embedded;
 
                 FirebirdSql.Data.Services.FbRestore _restoreService = new FirebirdSql.Data.Services.FbRestore();

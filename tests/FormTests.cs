@@ -1,0 +1,254 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Insanity;
+using KellermanSoftware.SharpZipWrapper;
+using lannoLio;
+using Microsoft.Win32;
+using Xunit;
+
+// The desktop program's windows, driven through their own handlers as a user would.
+public class FormTests
+{
+    const string Schedules = TestEnv.InsanityKey + @"\schedules\";
+
+    static T Find<T>(Form F, string Name) where T : Control
+    {
+        return (T)F.Controls.Find(Name, true).Single();
+    }
+
+    static string[] Column(ListView Lv, int Col)
+    {
+        return Lv.Items.Cast<ListViewItem>().Select(i => Path.GetFileName(i.SubItems[Col].Text)).ToArray();
+    }
+
+    [Fact]
+    public void MainWindowListsTheBackupFilesAndSortsThemBySizeAndDate()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        Directory.CreateDirectory(Dir + "GbakArc/db");
+        Directory.CreateDirectory(Dir + "NBackupArc/db/lvl0");
+        File.WriteAllBytes(Dir + "GbakArc/db/db-1.zip", new byte[3000]);
+        File.WriteAllBytes(Dir + "GbakArc/db/db-2.lzma", new byte[10]);
+        File.WriteAllBytes(Dir + "NBackupArc/db/lvl0/db-Lvl-0-1.zip", new byte[200000]);
+        File.WriteAllText(Dir + "GbakArc/db/db-1.info", "x");
+        File.SetLastWriteTime(Dir + "GbakArc/db/db-1.zip", DateTime.Now.AddDays(-1));
+        File.SetLastWriteTime(Dir + "GbakArc/db/db-2.lzma", DateTime.Now.AddDays(-3));
+        File.SetLastWriteTime(Dir + "NBackupArc/db/lvl0/db-Lvl-0-1.zip", DateTime.Now.AddDays(-2));
+
+        using (MainForm F = new MainForm())
+        {
+            F.Show();
+            ListView Lv = Find<ListView>(F, "lvFiles");
+            Action<int> Click = c => TestEnv.Call(F, "lvFiles_ColumnClick", Lv, new ColumnClickEventArgs(c));
+
+            Click(1);
+            Assert.Equal(new[] { "db-2.lzma", "db-1.zip", "db-Lvl-0-1.zip" }, Column(Lv, 0));
+            Assert.Equal(new[] { "10 B", "2.93 KB", "195.31 KB" }, Column(Lv, 1));
+            Click(1);
+            Assert.Equal(new[] { "db-Lvl-0-1.zip", "db-1.zip", "db-2.lzma" }, Column(Lv, 0));
+            Click(2);
+            Assert.Equal(new[] { "db-2.lzma", "db-Lvl-0-1.zip", "db-1.zip" }, Column(Lv, 0));
+            Click(3);
+            Click(3);
+            Assert.Equal(new[] { "db-1.zip", "db-Lvl-0-1.zip", "db-2.lzma" }, Column(Lv, 0));
+        }
+    }
+
+    [Fact]
+    public void IsAuthorisedUserRefusesAWrongCode()
+    {
+        Assert.False(Security.IsAuthorisedUser("1A2345", "no such code"));
+        Assert.False(Security.IsAuthorisedUser("1A", "no such code"));
+    }
+
+    static BackUpConfigForm OpenEditor(string Key)
+    {
+        BackUpConfigForm F = new BackUpConfigForm(Key);
+        F.Show();
+        return F;
+    }
+
+    static void AddTime(BackUpConfigForm F, string Time, int Lvl, bool Ftp)
+    {
+        Find<DateTimePicker>(F, "dtp0").Value = DateTime.Parse("2007-07-06 " + Time);
+        Find<NumericUpDown>(F, "nudLVL").Value = Lvl;
+        Find<CheckBox>(F, "cbFTP").Checked = Ftp;
+        TestEnv.Call(F, "btnAddTime_Click", null, EventArgs.Empty);
+    }
+
+    static string[] Times(BackUpConfigForm F)
+    {
+        return Find<ListView>(F, "lvTimes").Items.Cast<ListViewItem>()
+               .Select(i => i.Text + " " + i.SubItems[1].Text + " " + i.SubItems[2].Text + " " + i.SubItems[3].Text).ToArray();
+    }
+
+    static void Save(BackUpConfigForm F)
+    {
+        TestEnv.Call(F, "btnSave_Click", null, EventArgs.Empty);
+    }
+
+    [Fact]
+    public void ScheduleSavedInTheEditorReadsBackAndTheWorkerRunsItWithTheSamePassword()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        using (DialogAnswerer Answers = new DialogAnswerer("Yes"))
+        {
+            using (BackUpConfigForm F = OpenEditor(Schedules + "one"))
+            {
+                Find<TextBox>(F, "txtFbPass").Text = "s3cret pass";
+                Find<ComboBox>(F, "cbKnownDatabases").Text = Dir + "db.fdb";
+                Find<TextBox>(F, "txtAlias").Text = "first";
+                Find<DataGridView>(F, "dgvLimits")[1, 0].Value = "7";
+                AddTime(F, "23:59:58", 0, true);
+                Save(F);
+            }
+            using (BackUpConfigForm F = OpenEditor(Schedules + "one"))
+            {
+                Assert.Equal(new[] { "23:59:58 0 1 0" }, Times(F));
+                Assert.Equal("s3cret pass", Find<TextBox>(F, "txtFbPass").Text);
+                Assert.Equal("first", Find<TextBox>(F, "txtAlias").Text);
+                Assert.Equal("7", Find<DataGridView>(F, "dgvLimits")[1, 0].Value);
+                AddTime(F, "23:59:59", -1, false);
+                Save(F);
+            }
+            using (BackUpConfigForm F = OpenEditor(Schedules + "one"))
+                Assert.Equal(new[] { "23:59:58 0 1 0", "23:59:59 -1 0 0" }, Times(F));
+
+            // A second schedule may not take the same alias.
+            using (BackUpConfigForm F = OpenEditor(Schedules + "two"))
+            {
+                Find<TextBox>(F, "txtAlias").Text = "FIRST";
+                AddTime(F, "01:00:00", -1, false);
+                Save(F);
+            }
+            Assert.Equal(new[] { "Грешка" }, Answers.Captions.Where(c => c != "Въпрос"));
+            using (RegistryKey K = Registry.LocalMachine.OpenSubKey(Schedules + "two"))
+                Assert.Null(K.GetValue("BackupTimes"));
+        }
+
+        Assert.True(InsanityWorker.LoadStaticConfig());
+        InsanityWorker W = new InsanityWorker(Schedules + "one");
+        try
+        {
+            Assert.Contains("-password s3cret pass ", W.GbakRunString);
+            Assert.Equal(2, W.BackUpInfoArray.Length);
+            Assert.Equal(0, W.BackUpInfoArray[0].Lvl);
+            Assert.True(W.BackUpInfoArray[0].FTP);
+        }
+        finally
+        {
+            TestEnv.StopWorker(W);
+        }
+    }
+
+    [Fact]
+    public void TheGeneratorMakesTimesByCountAndByStep()
+    {
+        TestEnv.FreshSettings(TestEnv.NewDir());
+        using (BackUpConfigForm F = OpenEditor(Schedules + "gen"))
+        {
+            Find<RadioButton>(F, "rbTimecounts").Checked = true;
+            Find<TextBox>(F, "txtTimecounts").Text = "4";
+            TestEnv.Call(F, "AutoGen");
+            Assert.Equal(new[] { "00:00:00 -1 0 0", "05:59:59 -1 0 0", "11:59:59 -1 0 0", "17:59:59 -1 0 0" }, Times(F));
+
+            Find<RadioButton>(F, "rbTimespan").Checked = true;
+            Find<DateTimePicker>(F, "dtpTimespan").Value = new DateTime(2007, 7, 6, 8, 0, 0);
+            Find<CheckBox>(F, "cbClearOldPeriods").Checked = true;
+            Find<NumericUpDown>(F, "nudAutoGenLvl").Value = 1;
+            TestEnv.Call(F, "AutoGen");
+            Assert.Equal(new[] { "00:00:00 1 0 0", "08:00:00 1 0 0", "16:00:00 1 0 0" }, Times(F));
+        }
+    }
+
+    // Runs the NBackup dialog's own backup step for one level.
+    static void NBackupLevel(string Db, int Lvl, string Archive, string Mode)
+    {
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (NBackup F = new NBackup())
+        {
+            F.Show();
+            Find<ComboBox>(F, "cbFBNPath").Text = Db;
+            Find<TextBox>(F, "txtFBNPass").Text = TestEnv.Pass;
+            Find<NumericUpDown>(F, "txtNUD").Value = Lvl;
+            Find<RadioButton>(F, Mode).Checked = true;
+            Find<TextBox>(F, "txtBackUpName").Text = Archive;
+            TestEnv.Call(F, "CreateBackUp");
+            Assert.DoesNotContain(Answers.Captions, c => c != "Инфо");
+        }
+        Assert.True(File.Exists(Path.ChangeExtension(Archive, ".info")));
+    }
+
+    [Fact]
+    public void NBackupLevelsZeroAndOneRestoreTogetherWithTheLaterRows()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        TestEnv.CreateDatabase(Dir + "src.fdb", "a");
+        NBackupLevel(Dir + "src.fdb", 0, Dir + "l0.zip", "rbZIP");
+        TestEnv.AddRows(Dir + "src.fdb", "b");
+        NBackupLevel(Dir + "src.fdb", 1, Dir + "l1.lzma", "rbLZMA");
+
+        new ZipHelper().ExtractFilesFromZip(Dir + "l0.zip", Dir + "Temp", "");
+        FileCompression.DecompressFile(Dir + "l1.lzma", Dir + "Temp/l1.nbk", null);
+        System.Diagnostics.Process P = System.Diagnostics.Process.Start(TestEnv.Nbackup,
+            "-U SYSDBA -P masterkey -R " + Dir + "restored.fdb " + Dir + "Temp/l0.nbk " + Dir + "Temp/l1.nbk");
+        P.WaitForExit();
+        Assert.Equal(new[] { "a", "b" }, TestEnv.Names(Dir + "restored.fdb"));
+    }
+
+    // Runs the Restore dialog's own restore step.
+    static void RestoreWithForm(string Archive, string Db, bool Internal)
+    {
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (Restore F = new Restore(Archive))
+        {
+            F.Show();
+            // The internal mode fills host, user and password itself.
+            Find<CheckBox>(F, "cbInternal").Checked = Internal;
+            if (!Internal)
+            {
+                Find<TextBox>(F, "txtFB_Host").Text = "127.0.0.1/3050";
+                Find<TextBox>(F, "txtFB_Pass").Text = TestEnv.Pass;
+            }
+            Find<TextBox>(F, "txtFB_Path").Text = Db;
+            TestEnv.Call(F, Internal ? "_RestoreInternal" : "_Restore");
+            Assert.Equal(new[] { "Готово" }, Answers.Captions);
+        }
+    }
+
+    [Fact]
+    public void RestoreTakesZipAndLzmaArchivesWithGbakAndInternally()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        TestEnv.CreateDatabase(Dir + "src.fdb", "x", "y");
+        Assert.True(FbTools.CreateGbakBackup(TestEnv.User, TestEnv.Pass, "127.0.0.1/3050", Dir + "src.fdb", TestEnv.Gbak, Dir + "Temp/db.fbk",
+                                             true, true, false, false, false, false, true, true));
+        new ZipHelper().AddFilesToZip(Dir + "db.zip", Dir + "Temp", "db.*", false, "", 6);
+        FileCompression.CompressFile(Dir + "Temp/db.fbk", Dir + "db.lzma");
+        File.Delete(Dir + "Temp/db.fbk");
+        File.Delete(Dir + "Temp/db.log");
+
+        RestoreWithForm(Dir + "db.zip", Dir + "fromzip.fdb", false);
+        RestoreWithForm(Dir + "db.lzma", Dir + "fromlzma.fdb", false);
+        Assert.Equal(new[] { "x", "y" }, TestEnv.Names(Dir + "fromzip.fdb"));
+        Assert.Equal(new[] { "x", "y" }, TestEnv.Names(Dir + "fromlzma.fdb"));
+        Assert.Empty(Directory.GetFiles(Dir + "Temp"));
+
+        // The embedded engine is Debian's client library, found beside the program as fbembed.dll.
+        string Embed = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "fbembed.dll");
+        if (!File.Exists(Embed))
+            File.Copy(new[] { "/usr/lib/aarch64-linux-gnu/libfbclient.so.2", "/usr/lib/x86_64-linux-gnu/libfbclient.so.2" }.First(File.Exists), Embed);
+        RestoreWithForm(Dir + "db.lzma", Dir + "internal.fdb", true);
+        // The embedded restore goes on in the background after the service call returns.
+        string[] Rows = null;
+        TestEnv.WaitFor(() => { try { Rows = TestEnv.Names(Dir + "internal.fdb"); return true; } catch { return false; } }, 30);
+        Assert.Equal(new[] { "x", "y" }, Rows);
+    }
+}
