@@ -251,4 +251,67 @@ public class FormTests
         TestEnv.WaitFor(() => { try { Rows = TestEnv.Names(Dir + "internal.fdb"); return true; } catch { return false; } }, 30);
         Assert.Equal(new[] { "x", "y" }, Rows);
     }
+
+    [Fact]
+    public void RestoreNBackupFindsTheLowerLevelsOfALevelTwoFileAndRestoresTheChain()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        TestEnv.CreateDatabase(Dir + "src.fdb", "a");
+        string Arc = Dir + "NBackupArc/db/";
+        string[] Files = { Arc + "lvl0/db-Lvl-0-1.zip", Arc + "lvl1/db-Lvl-1-1-1.lzma", Arc + "lvl2/db-Lvl-2-1-1-1.zip" };
+        for (int Lvl = 0; Lvl < 3; Lvl++)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Files[Lvl]));
+            TestEnv.AddRows(Dir + "src.fdb", "row" + Lvl);
+            NBackupLevel(Dir + "src.fdb", Lvl, Files[Lvl], Lvl == 1 ? "rbLZMA" : "rbZIP");
+            // The chain is ordered by the files' times, which Mono keeps to the second.
+            Thread.Sleep(1100);
+        }
+
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (RestoreNBackup F = new RestoreNBackup(Path.GetFullPath(Files[2])))
+        {
+            F.Show();
+            Assert.Equal(Path.GetFullPath(Files[1]), Find<TextBox>(F, "txtNBKlvl1").Text);
+            Assert.Equal(Path.GetFullPath(Files[0]), Find<TextBox>(F, "txtNBKlvl0").Text);
+            Assert.Empty(Answers.Captions);
+            Find<ComboBox>(F, "cbFBNPath").Text = Dir + "restored.fdb";
+            Find<TextBox>(F, "txtFBNPass").Text = TestEnv.Pass;
+            TestEnv.Call(F, "CreateBackUp");
+        }
+        Assert.Equal(new[] { "a", "row0", "row1", "row2" }, TestEnv.Names(Dir + "restored.fdb"));
+        Assert.Empty(Directory.GetFiles(Dir + "Temp"));
+    }
+
+    static string[] Mail(string File, string Server)
+    {
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (SendMail F = new SendMail(File, false))
+        {
+            F.Show();
+            Find<TextBox>(F, "txtServer").Text = Server;
+            TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
+            TestEnv.WaitFor(() => Answers.Captions.Count > 0, 30);
+            return Answers.Captions.ToArray();
+        }
+    }
+
+    [Fact]
+    public void SendMailDeliversTheBackupAsAnAttachmentOrSaysItFailed()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        byte[] Data = new byte[5000];
+        new Random(5).NextBytes(Data);
+        File.WriteAllBytes(Dir + "db-1.zip", Data);
+        DateTime Before = DateTime.Now.AddSeconds(-1);
+
+        Assert.Equal(new[] { "Успех!" }, Mail(Dir + "db-1.zip", "127.0.0.1"));
+        string Sent = Directory.GetFiles(Path.Combine(TestEnv.MailDir, "new")).Where(f => File.GetLastWriteTime(f) >= Before)
+                      .Select(f => File.ReadAllText(f).Replace("\r", "").Replace("\n", "")).Single(m => m.Contains("db-1.zip"));
+        Assert.Contains(Convert.ToBase64String(Data), Sent);
+
+        Assert.Equal(new[] { "Неуспешно изпращане!" }, Mail(Dir + "db-1.zip", "127.0.0.2"));
+    }
 }

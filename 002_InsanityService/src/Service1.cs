@@ -63,7 +63,8 @@ namespace InsanityService
         {
             try
             {
-                this.smtpcErrLog.UseDefaultCredentials = true;
+                // Mono has no default credentials: there the client sends without them.
+                try { this.smtpcErrLog.UseDefaultCredentials = true; } catch (NotImplementedException) { }
 
                 if (Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity", false) == null)
                 {

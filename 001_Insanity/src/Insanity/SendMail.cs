@@ -704,7 +704,8 @@ namespace Insanity
             {
                 // Without the auth box checked, the client sends the current Windows user's
                 // default credentials.
-                smtpC.UseDefaultCredentials = true;
+                // Mono has no default credentials: there the client sends without them.
+                try { smtpC.UseDefaultCredentials = true; } catch (NotImplementedException) { }
             }
 
             // cbSSL is enabled only while cbAuth is checked, but its value is read regardless of
