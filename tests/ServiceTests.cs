@@ -30,12 +30,12 @@ public class ServiceTests
         {
             Assert.Equal("2.0.0", K.GetValue("ConfigVersion"));
             Assert.Equal(Kept, K.GetValue("BackupDir"));
-            Assert.Equal(Here + @"\NBackupArc\", K.GetValue("N_BackupDir"));
-            Assert.Equal(Here + @"\gbak.exe", K.GetValue("GbakPos"));
+            Assert.Equal(Here + "/NBackupArc/", K.GetValue("N_BackupDir"));
+            Assert.Equal(Here + "/gbak.exe", K.GetValue("GbakPos"));
             Assert.NotNull(K.OpenSubKey("schedules"));
         }
         Assert.True(InsanityWorker.LoadStaticConfig());
-        Assert.Equal(Here + @"\insanity.log", InsanityWorker.LogPos);
+        Assert.Equal(Here + "/insanity.log", InsanityWorker.LogPos);
         Assert.True(Directory.Exists(Here + "/NBackupArc"));
     }
 

@@ -40,17 +40,17 @@ public class InsanityInstaller : Installer
             // The fallback names a path that is not expected to exist, so an absent value is
             // treated like a stale one.
             if (!Directory.Exists(MyReg.GetValue("BackupDir", @"C:\nonexistantdir\").ToString()))
-                MyReg.SetValue("BackupDir", CurrPath + @"\GbakArc\", RegistryValueKind.String);
+                MyReg.SetValue("BackupDir", CurrPath + Path.DirectorySeparatorChar + "GbakArc" + Path.DirectorySeparatorChar, RegistryValueKind.String);
             if (!Directory.Exists(MyReg.GetValue("N_BackupDir", @"C:\nonexistantdir2\").ToString()))
-                MyReg.SetValue("N_BackupDir", CurrPath + @"\NBackupArc\", RegistryValueKind.String);
+                MyReg.SetValue("N_BackupDir", CurrPath + Path.DirectorySeparatorChar + "NBackupArc" + Path.DirectorySeparatorChar, RegistryValueKind.String);
             if (!Directory.Exists(MyReg.GetValue("TempDir", @"C:\nonexistanttempdir\").ToString()))
-                MyReg.SetValue("TempDir", CurrPath + @"\Temp\", RegistryValueKind.String);
+                MyReg.SetValue("TempDir", CurrPath + Path.DirectorySeparatorChar + "Temp" + Path.DirectorySeparatorChar, RegistryValueKind.String);
             if (!File.Exists(MyReg.GetValue("LogPos", @"C:\nonexistantlogfile.log").ToString()))
-                MyReg.SetValue("LogPos", CurrPath + @"\insanity.log");
+                MyReg.SetValue("LogPos", Path.Combine(CurrPath, "insanity.log"));
             if (!File.Exists(MyReg.GetValue("GbakPos", @"C:\nonexistantgbak.exe").ToString()))
-                MyReg.SetValue("GbakPos", CurrPath + @"\gbak.exe");
+                MyReg.SetValue("GbakPos", Path.Combine(CurrPath, "gbak.exe"));
             if (!File.Exists(MyReg.GetValue("NbackupPos", @"C:\nonexistantnbackup.exe").ToString()))
-                MyReg.SetValue("NbackupPos", CurrPath + @"\nbackup.exe");
+                MyReg.SetValue("NbackupPos", Path.Combine(CurrPath, "nbackup.exe"));
             MyReg.Flush();
             MyReg.Close();
         }

@@ -13,22 +13,22 @@ namespace lannoLio
 
     public static string GetDefaultGbakDir()
     {
-      return CurrPath + @"\GbakArc\";
+      return CurrPath + Path.DirectorySeparatorChar + "GbakArc" + Path.DirectorySeparatorChar;
     }
 
     public static string GetDefaultNbackupDir()
     {
-      return CurrPath + @"\NBackupArc\";
+      return CurrPath + Path.DirectorySeparatorChar + "NBackupArc" + Path.DirectorySeparatorChar;
     }
 
     public static string GetDefaultTempDir()
     {
-      return CurrPath + @"\Temp\";
+      return CurrPath + Path.DirectorySeparatorChar + "Temp" + Path.DirectorySeparatorChar;
     }
 
     public static string GetDefaultLogPos()
     {
-      return CurrPath + @"\insanity.log";
+      return Path.Combine(CurrPath, "insanity.log");
     }
   }
 }

@@ -212,7 +212,7 @@ namespace Insanity
             // 
             // MainForm
             // 
-            this.ClientSize = new System.Drawing.Size(1100, 600);
+            this.ClientSize = new System.Drawing.Size(1180, 600);
             this.Controls.Add(this.lvFiles);
             this.Controls.Add(this.tcDiskUsage);
             this.Controls.Add(this.ssService);
