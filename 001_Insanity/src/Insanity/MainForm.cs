@@ -159,7 +159,7 @@ namespace Insanity
             // chName
             // 
             this.chName.Text = "Име";
-            this.chName.Width = 330;
+            this.chName.Width = 460;
             // 
             // chSize
             // 

@@ -645,7 +645,6 @@ namespace Insanity
             this.cbInternal.TabIndex = 10;
             this.cbInternal.Text = "Вътрешно";
             this.cbInternal.UseVisualStyleBackColor = true;
-            this.cbInternal.Visible = false;
             this.cbInternal.CheckedChanged += new System.EventHandler(this.cbInternal_CheckedChanged);
             // 
             // btnGiveMeList
