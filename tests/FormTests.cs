@@ -219,6 +219,7 @@ public class FormTests
             Find<TextBox>(F, "txtFB_Path").Text = Db;
             TestEnv.Call(F, Internal ? "_RestoreInternal" : "_Restore");
             Assert.Equal(new[] { "Готово" }, Answers.Captions);
+            Assert.True(F.IsDisposed);
         }
     }
 
@@ -279,6 +280,7 @@ public class FormTests
             Find<ComboBox>(F, "cbFBNPath").Text = Dir + "restored.fdb";
             Find<TextBox>(F, "txtFBNPass").Text = TestEnv.Pass;
             TestEnv.Call(F, "CreateBackUp");
+            Assert.True(F.IsDisposed);
         }
         Assert.Equal(new[] { "a", "row0", "row1", "row2" }, TestEnv.Names(Dir + "restored.fdb"));
         Assert.Empty(Directory.GetFiles(Dir + "Temp"));
@@ -292,7 +294,7 @@ public class FormTests
             F.Show();
             Find<TextBox>(F, "txtServer").Text = Server;
             TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
-            TestEnv.WaitFor(() => Answers.Captions.Count > 0, 30);
+            TestEnv.WaitFor(() => F.IsDisposed, 30);
             return Answers.Captions.ToArray();
         }
     }

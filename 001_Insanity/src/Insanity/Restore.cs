@@ -271,6 +271,8 @@ namespace Insanity
                 catch { }
 
                 // Close runs in finally, so the dialog closes after both success and failure.
+                // Mono does not close a disabled form.
+                Enabled = true;
                 Close();
             }
         }
@@ -410,6 +412,7 @@ namespace Insanity
                 }
                 catch { }
 
+                Enabled = true;
                 Close();
             }
         }

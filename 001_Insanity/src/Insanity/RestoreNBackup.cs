@@ -362,6 +362,8 @@ namespace Insanity
             // been read.
             for (int i = 0; i < 5; i++) if (fis[i].Exists) fis[i].Delete();
             MessageBox.Show(this, "Разархивирането завърши в " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + "\nИзход от nbackup.exe : \n" + outnb, "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            // Mono does not close a disabled form.
+            this.Enabled = true;
             this.Close();
         }
 

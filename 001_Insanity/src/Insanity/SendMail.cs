@@ -840,6 +840,8 @@ namespace Insanity
             { }
             finally
             {
+                // Mono does not close a disabled form.
+                Enabled = true;
                 Close();
             }
         }
