@@ -40,6 +40,7 @@ namespace Insanity
         private Timer tmrStatus;
         private System.ComponentModel.IContainer components;
         private MainListViewColumnSorter lvSorter = new MainListViewColumnSorter();
+        private string NbackupDir;
 
         public MainForm()
         {
@@ -237,7 +238,8 @@ namespace Insanity
 
         private void RefreshAll()
         {
-            string GbakDir = lannoLio.Defaults.GetDefaultGbakDir(), NbackupDir = lannoLio.Defaults.GetDefaultNbackupDir();
+            string GbakDir = lannoLio.Defaults.GetDefaultGbakDir();
+            NbackupDir = lannoLio.Defaults.GetDefaultNbackupDir();
             using (RegistryKey Reg = Registry.LocalMachine.OpenSubKey(InsanityKey, false))
             {
                 if (Reg != null)
@@ -359,8 +361,9 @@ namespace Insanity
             string File = SelectedFile();
             if (File == null)
                 return;
-            // Files of an nbackup level lie in a lvl0 .. lvl4 folder.
-            if (Path.GetFileName(Path.GetDirectoryName(File)).StartsWith("lvl"))
+            // Files of an nbackup level lie in a lvl0 .. lvl4 folder; manual nbackups in the
+            // nbackup folder itself, where RestoreNBackup asks for their level.
+            if (Path.GetFileName(Path.GetDirectoryName(File)).StartsWith("lvl") || File.StartsWith(Path.GetFullPath(NbackupDir)))
                 ShowAndRefresh(new RestoreNBackup(File));
             else
                 ShowAndRefresh(new Restore(File));
