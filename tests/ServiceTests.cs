@@ -98,6 +98,8 @@ public class ServiceTests
             string Archive = Dir + "GbakArc/db/db-" + i + ".lzma";
             Assert.StartsWith(W.BackupDir + "db-" + i + ".lzma|", File.ReadAllText(Path.ChangeExtension(Archive, ".info")));
             Assert.True(File.Exists(Path.ChangeExtension(Archive, ".log")));
+            // Both take the configured dictionary (LZMA_D 23) from the worker's properties.
+            Assert.Equal(1 << 23, BitConverter.ToInt32(File.ReadAllBytes(Archive), 1));
             FileCompression.DecompressFile(Archive, Dir + i + ".fbk", null);
             Assert.True(FbTools.RestoreGbakBackup(TestEnv.User, TestEnv.Pass, "127.0.0.1/3050", Dir + i + ".fdb", TestEnv.Gbak, Dir + i + ".fbk",
                                                   false, false, false, false, false, false, 8192, true));
@@ -157,5 +159,39 @@ public class ServiceTests
             "-U SYSDBA -P masterkey -R " + Dir + "restored.fdb " + Dir + "Temp/db-Lvl-0-1.nbk " + Dir + "Temp/db-Lvl-1-1-1.nbk");
         P.WaitForExit();
         Assert.Equal(new[] { "a", "b" }, TestEnv.Names(Dir + "restored.fdb"));
+    }
+
+    static string Status()
+    {
+        using (Insanity.MainForm F = new Insanity.MainForm())
+            return TestEnv.Get<System.Windows.Forms.ToolStripStatusLabel>(F, "tsslService").Text;
+    }
+
+    [Fact]
+    public void TheServiceUnderMonoServiceShowsItsWorkerInTheMainWindowAndStops()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        // A gbak time that stays ahead while the test runs.
+        WriteSchedule(Dir + "src.fdb", DateTime.Now.AddHours(-1).ToString("HH:mm:ss") + "000");
+        // The build's folder, not xunit's shadow copy of the assembly.
+        string Here = Path.GetDirectoryName(new Uri(typeof(InsanityService.Service1).Assembly.CodeBase).LocalPath);
+        System.Diagnostics.Process Host = System.Diagnostics.Process.Start("mono",
+            "/usr/lib/mono/4.5/mono-service.exe -l:" + Dir + "lock -d:" + Here + " InsanityService.exe");
+        try
+        {
+            string Running = null;
+            TestEnv.WaitFor(() => (Running = Status()).StartsWith("Услугата работи от"), 30);
+            Assert.Contains("| db : Idle, следващ архив в ", Running);
+
+            System.Diagnostics.Process.Start("kill", Host.Id.ToString()).WaitForExit();
+            TestEnv.WaitFor(() => File.Exists(Dir + "insanity.log") && File.ReadAllText(Dir + "insanity.log").Contains("Closing service"), 30);
+            Assert.Equal("Услугата не работи", Status());
+        }
+        finally
+        {
+            if (!Host.HasExited)
+                Host.Kill();
+        }
     }
 }
