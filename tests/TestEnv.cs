@@ -99,9 +99,7 @@ public static class TestEnv
 
     public static object Call(object Target, string Method, params object[] Args)
     {
-        Type T = Target as Type ?? Target.GetType();
-        return T.GetMethod(Method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
-                .Invoke(Target is Type ? null : Target, Args);
+        return Target.GetType().GetMethod(Method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(Target, Args);
     }
 
     public static T Get<T>(object Target, string Field)
