@@ -45,6 +45,9 @@ public class InsanityInstaller : Installer
                 MyReg.SetValue("N_BackupDir", CurrPath + Path.DirectorySeparatorChar + "NBackupArc" + Path.DirectorySeparatorChar, RegistryValueKind.String);
             if (!Directory.Exists(MyReg.GetValue("TempDir", @"C:\nonexistanttempdir\").ToString()))
                 MyReg.SetValue("TempDir", CurrPath + Path.DirectorySeparatorChar + "Temp" + Path.DirectorySeparatorChar, RegistryValueKind.String);
+            // The dialogs write into these folders before the service has made them.
+            foreach (string Dir in new string[] { "BackupDir", "N_BackupDir", "TempDir" })
+                Directory.CreateDirectory(MyReg.GetValue(Dir).ToString());
             if (!File.Exists(MyReg.GetValue("LogPos", @"C:\nonexistantlogfile.log").ToString()))
                 MyReg.SetValue("LogPos", Path.Combine(CurrPath, "insanity.log"));
             if (!File.Exists(MyReg.GetValue("GbakPos", @"C:\nonexistantgbak.exe").ToString()))

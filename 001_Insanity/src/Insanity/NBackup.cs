@@ -968,7 +968,7 @@ namespace Insanity
                 {
                     KellermanSoftware.SharpZipWrapper.ZipHelper zh = new KellermanSoftware.SharpZipWrapper.ZipHelper();
 
-                    zh.AddFilesToZip(FileName, txtTempDir.Text, NFile, false, "", CompressionLvl);
+                    zh.AddFilesToZip(FileName, txtTempDir.Text, NFile, false, "", (int)nudZip.Value);
 
                     File.Delete(txtTempDir.Text + NFile);
                 }
@@ -985,14 +985,15 @@ namespace Insanity
 
                 if (cbFTP.Checked)
                 {
-                    UploadFTP uftp = new UploadFTP(txtBackUpName.Text, false);
-                    uftp.ShowDialog();
+                    // Windows are driven from the dialog's own thread, not from this worker.
+                    Invoke((MethodInvoker)delegate { using (UploadFTP uftp = new UploadFTP(txtBackUpName.Text, false))
+                    uftp.ShowDialog(); });
                 }
 
                 if (cbSendByMail.Checked)
                 {
-                    SendMail sm = new SendMail(txtBackUpName.Text, false);
-                    sm.ShowDialog();
+                    Invoke((MethodInvoker)delegate { using (SendMail sm = new SendMail(txtBackUpName.Text, false))
+                    sm.ShowDialog(); });
                 }
 
                 MessageBox.Show(this, "Архивирането завършено в " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"), "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -1003,6 +1004,8 @@ namespace Insanity
             }
             finally
             {
+                // Mono does not close a disabled form.
+                this.Enabled = true;
                 this.Close();
             }
         }
