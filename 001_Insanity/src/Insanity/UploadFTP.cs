@@ -195,7 +195,9 @@ namespace Insanity
                     // The intermediate file goes once the recompressed copy exists; NewFileName is
                     // built from the original archive name, so FI2 must be replaced before the
                     // upload.
-                    FI2.Delete();
+                    // Only a file unpacked into the temp folder goes, never the user's own backup.
+                    if (FilePath != lblFile.Text)
+                        FI2.Delete();
                     FI2 = new FileInfo(NewFileName);
                     lannoLio.FileTools.UploadViaFtp(txtFTP_MirrorPath.Text, txtFTP_MirrorUser.Text, txtFTP_MirrorPass.Text, ref FI2, 0, true);
                 }
