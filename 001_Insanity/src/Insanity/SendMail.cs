@@ -311,6 +311,7 @@ namespace Insanity
 			this.btnFBD.Size = new System.Drawing.Size(32, 20);
 			this.btnFBD.TabIndex = 35;
 			this.btnFBD.UseVisualStyleBackColor = true;
+			this.btnFBD.Click += new System.EventHandler(this.btnFBD_Click);
 			// 
 			// txtTempDir
 			// 
@@ -859,6 +860,15 @@ namespace Insanity
         private void btnExit_Click(object sender, System.EventArgs e)
         {
             Close();
+        }
+
+        private void btnFBD_Click(object sender, System.EventArgs e)
+        {
+            string folder = lannoLio.UserInputDialog.GetFolder(true);
+            if (string.IsNullOrEmpty(folder))
+                return;
+            // Temp paths are joined by plain concatenation, so the folder keeps its separator.
+            txtTempDir.Text = folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
         }
 
 		private void SendMail_Load(object sender, System.EventArgs e)

@@ -226,7 +226,8 @@ namespace Insanity
             string folder = lannoLio.UserInputDialog.GetFolder(true);
             if (string.IsNullOrEmpty(folder))
             return;
-            txtTempDir.Text = (folder);
+            // Temp paths are joined by plain concatenation, so the folder keeps its separator.
+            txtTempDir.Text = folder.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
         }
 
         protected override void Dispose(bool disposing)
