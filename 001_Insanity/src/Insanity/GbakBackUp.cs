@@ -409,15 +409,16 @@ namespace Insanity
 				// they run one after the other.
 				if(cbFTP.Checked)
 				{
-					UploadFTP zPusheto=new UploadFTP(this.txtBackUpName.Text,false);
-					zPusheto.ShowDialog();
+					// Windows are driven from the dialog's own thread, not from this worker.
+					Invoke((MethodInvoker)delegate{using(UploadFTP zPusheto=new UploadFTP(this.txtBackUpName.Text,false))
+					zPusheto.ShowDialog();});
 				}
 				#endregion
 				#region SendByMail
 				if(cbSendByMail.Checked)
 				{
-					SendMail Pisuliata=new SendMail(this.txtBackUpName.Text,false);
-					Pisuliata.ShowDialog();
+					Invoke((MethodInvoker)delegate{using(SendMail Pisuliata=new SendMail(this.txtBackUpName.Text,false))
+					Pisuliata.ShowDialog();});
 
 				}
 				#endregion
