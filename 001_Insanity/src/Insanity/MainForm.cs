@@ -386,8 +386,17 @@ namespace Insanity
         private void tsbNewSchedule_Click(object sender, EventArgs e)
         {
             string Name = lannoLio.UserInputDialog.Show("Име на новия график");
-            if (Name.Length > 0)
-                ShowAndRefresh(new BackUpConfigForm(SchedulesKey + @"\" + Name));
+            if (Name.Length == 0)
+                return;
+            string Key = SchedulesKey + @"\" + Name;
+            bool Existed;
+            using (RegistryKey Old = Registry.LocalMachine.OpenSubKey(Key))
+                Existed = Old != null;
+            // The editor makes the key when it opens; a new schedule that is not saved goes again.
+            using (BackUpConfigForm Editor = new BackUpConfigForm(Key))
+                if (Editor.ShowDialog(this) != DialogResult.OK && !Existed)
+                    Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            RefreshAll();
         }
 
         private void tsbEditSchedule_Click(object sender, EventArgs e)
