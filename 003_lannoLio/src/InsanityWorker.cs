@@ -637,7 +637,13 @@ namespace lannoLio
                                                     true );
                                         }
                                         if ( ( iNextBackUpID + 1 ) >= iBackupCount )
+                                        {
                                             iNextBackUpID = 0;
+                                            // The day's last entry has run. Its 10 seconds pass
+                                            // before entry 0, now tomorrow's, is looked at, so
+                                            // that no entry runs twice in its window.
+                                            Thread.Sleep( 10000 );
+                                        }
                                         else
                                             iNextBackUpID++;
                                     }
