@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -166,8 +167,8 @@ public class FormTests
         }
     }
 
-    // Runs the NBackup dialog's own backup step for one level.
-    static void NBackupLevel(string Db, int Lvl, string Archive, string Mode)
+    // Runs the NBackup dialog's own backup step for one level; the dialog closes, done or not.
+    static void NBackupLevel(string Db, int Lvl, string Archive, string Mode, int ZipLevel = 1, string TempDir = null)
     {
         using (DialogAnswerer Answers = new DialogAnswerer("OK"))
         using (NBackup F = new NBackup())
@@ -177,11 +178,28 @@ public class FormTests
             Find<TextBox>(F, "txtFBNPass").Text = TestEnv.Pass;
             Find<NumericUpDown>(F, "txtNUD").Value = Lvl;
             Find<RadioButton>(F, Mode).Checked = true;
+            Find<NumericUpDown>(F, "nudZip").Value = ZipLevel;
             Find<TextBox>(F, "txtBackUpName").Text = Archive;
+            if (TempDir != null)
+                Find<TextBox>(F, "txtTempDir").Text = TempDir;
             TestEnv.Call(F, "CreateBackUp");
             Assert.DoesNotContain(Answers.Captions, c => c != "Инфо");
+            Assert.True(F.IsDisposed);
         }
-        Assert.True(File.Exists(Path.ChangeExtension(Archive, ".info")));
+        Assert.Equal(TempDir == null, File.Exists(Path.ChangeExtension(Archive, ".info")));
+    }
+
+    [Fact]
+    public void NBackupZipsAtTheDialogsLevelAndClosesAfterAnError()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        TestEnv.CreateDatabase(Dir + "src.fdb", "a");
+        NBackupLevel(Dir + "src.fdb", 0, Dir + "fast.zip", "rbZIP", 1);
+        NBackupLevel(Dir + "src.fdb", 0, Dir + "best.zip", "rbZIP", 9);
+        Assert.True(new FileInfo(Dir + "best.zip").Length < new FileInfo(Dir + "fast.zip").Length);
+        // A temp folder removed by hand.
+        NBackupLevel(Dir + "src.fdb", 0, Dir + "none.zip", "rbZIP", 6, Dir + "gone/");
     }
 
     [Fact]
@@ -315,5 +333,127 @@ public class FormTests
         Assert.Contains(Convert.ToBase64String(Data), Sent);
 
         Assert.Equal(new[] { "Неуспешно изпращане!" }, Mail(Dir + "db-1.zip", "127.0.0.2"));
+    }
+
+    [Fact]
+    public void UploadFtpRecompressesAnFbkAndKeepsIt()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        string Name = Guid.NewGuid().ToString("N");
+        byte[] Data = new byte[100000];
+        new Random(7).NextBytes(Data);
+        File.WriteAllBytes(Dir + Name + ".fbk", Data);
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (UploadFTP F = new UploadFTP(Dir + Name + ".fbk", true))
+        {
+            F.Show();
+            Find<RadioButton>(F, "rbZIP").Checked = true;
+            TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
+            Assert.True(F.IsDisposed);
+        }
+        Assert.Equal(Data, File.ReadAllBytes(Dir + Name + ".fbk"));
+        new ZipHelper().ExtractFilesFromZip(Path.Combine(TestEnv.FtpRoot, Name + ".zip"), Dir + "out", "");
+        Assert.Equal(Data, File.ReadAllBytes(Dir + "out/" + Name + ".fbk"));
+        Assert.Empty(Directory.GetFiles(Dir + "Temp"));
+    }
+
+    // Picks the home folder ("Personal") in the folder browser.
+    static void PickHome(Form D)
+    {
+        if (D.Text != "Browse For Folder")
+            return;
+        TreeView Tree = D.Controls.OfType<TreeView>().Single();
+        Tree.SelectedNode = Tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Personal");
+        D.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+    }
+
+    [Fact]
+    public void SendMailsFolderButtonPicksTheTempFolderOfTheRecompression()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        string Name = Guid.NewGuid().ToString("N");
+        File.WriteAllBytes(Dir + Name + ".fbk", new byte[5000]);
+        string Home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (new FormDriver(PickHome))
+        using (SendMail F = new SendMail(Dir + Name + ".fbk", true))
+        {
+            F.Show();
+            Find<TextBox>(F, "txtServer").Text = "127.0.0.1";
+            Find<RadioButton>(F, "rbZIP").Checked = true;
+            Find<Button>(F, "btnFBD").PerformClick();
+            Assert.Equal(Home + "/", Find<TextBox>(F, "txtTempDir").Text);
+            TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
+            TestEnv.WaitFor(() => F.IsDisposed, 30);
+            Assert.Equal(new[] { "Успех!" }, Answers.Captions);
+        }
+        Assert.Contains(Directory.GetFiles(Path.Combine(TestEnv.MailDir, "new")), f => File.ReadAllText(f).Contains("filename=" + Name + ".zip"));
+        Assert.Empty(Directory.GetFiles(Home, Name + ".*"));
+    }
+
+    [Fact]
+    public void ABackupsChainedUploadAndMailOpenOnTheDialogsThread()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        TestEnv.CreateDatabase(Dir + "src.fdb", "a");
+        string Archive = Dir + Guid.NewGuid().ToString("N") + ".zip";
+        List<bool> OnDialogsThread = new List<bool>();
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (new FormDriver(D =>
+        {
+            if (!(D is UploadFTP || D is SendMail))
+                return;
+            OnDialogsThread.Add(!D.InvokeRequired);
+            if (D is SendMail)
+                Find<TextBox>(D, "txtServer").Text = "127.0.0.1";
+            Find<Button>(D, "btnUpload").PerformClick();
+        }))
+        using (GbakBackUp F = new GbakBackUp())
+        {
+            F.Show();
+            Find<TextBox>(F, "txtFBHost").Text = "127.0.0.1/3050";
+            Find<ComboBox>(F, "cbFbPath").Text = Dir + "src.fdb";
+            Find<TextBox>(F, "txtFBPass").Text = TestEnv.Pass;
+            Find<RadioButton>(F, "rbZIP").Checked = true;
+            Find<CheckBox>(F, "cbFTP").Checked = true;
+            Find<CheckBox>(F, "cbSendByMail").Checked = true;
+            Find<TextBox>(F, "txtBackUpName").Text = Archive;
+            // The backup runs on its own thread, as the dialog's button starts it.
+            Thread Worker = new Thread(() => TestEnv.Call(F, "CreateBackUp"));
+            Worker.Start();
+            TestEnv.WaitFor(() => !Worker.IsAlive, 60);
+            Assert.Equal(new[] { "Успех!", "Инфо" }, Answers.Captions);
+        }
+        Assert.Equal(new[] { true, true }, OnDialogsThread);
+        Assert.Equal(File.ReadAllBytes(Archive), File.ReadAllBytes(Path.Combine(TestEnv.FtpRoot, Path.GetFileName(Archive))));
+    }
+
+    [Fact]
+    public void ANewScheduleStaysOnlyWhenItsEditorSavesIt()
+    {
+        TestEnv.FreshSettings(TestEnv.NewDir());
+        Queue<string> Names = new Queue<string>(new[] { "dropped", "kept" });
+        using (DialogAnswerer Answers = new DialogAnswerer("Yes"))
+        using (new FormDriver(D =>
+        {
+            if (D is InputDialog)
+            {
+                D.Controls.OfType<TextBox>().Single().Text = Names.Peek();
+                Find<Button>(D, "btnOK").PerformClick();
+            }
+            else if (D is BackUpConfigForm)
+                TestEnv.Call(D, Names.Dequeue() == "kept" ? "btnSave_Click" : "btnCancel_Click", null, EventArgs.Empty);
+        }))
+        using (MainForm F = new MainForm())
+        {
+            F.Show();
+            TestEnv.Call(F, "tsbNewSchedule_Click", null, EventArgs.Empty);
+            TestEnv.Call(F, "tsbNewSchedule_Click", null, EventArgs.Empty);
+            Assert.Equal(new[] { "kept" }, Find<TabControl>(F, "tcDiskUsage").TabPages.Cast<TabPage>().Select(p => p.Text));
+        }
+        Assert.Equal(new[] { "kept" }, Registry.LocalMachine.OpenSubKey(TestEnv.InsanityKey + @"\schedules").GetSubKeyNames());
     }
 }

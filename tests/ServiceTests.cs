@@ -22,9 +22,15 @@ public class ServiceTests
         Registry.LocalMachine.DeleteSubKeyTree(@"software\callaren", false);
         Registry.LocalMachine.CreateSubKey(TestEnv.InsanityKey).SetValue("BackupDir", Kept);
 
+        string Here = Path.GetDirectoryName(typeof(InsanityInstaller).Assembly.Location);
+        foreach (string Made in new[] { "/NBackupArc", "/Temp" })
+            if (Directory.Exists(Here + Made))
+                Directory.Delete(Here + Made, true);
+
         TestEnv.Call(new InsanityInstaller(), "InitialAutoConfig");
 
-        string Here = Path.GetDirectoryName(typeof(InsanityInstaller).Assembly.Location);
+        // The dialogs write into the folders before the service has ever run.
+        Assert.True(Directory.Exists(Here + "/NBackupArc") && Directory.Exists(Here + "/Temp"));
         using (RegistryKey K = Registry.LocalMachine.OpenSubKey(TestEnv.InsanityKey))
         {
             Assert.Equal("2.0.0", K.GetValue("ConfigVersion"));
@@ -35,7 +41,6 @@ public class ServiceTests
         }
         Assert.True(InsanityWorker.LoadStaticConfig());
         Assert.Equal(Here + "/insanity.log", InsanityWorker.LogPos);
-        Assert.True(Directory.Exists(Here + "/NBackupArc"));
     }
 
     // A schedule of "HH:mm:ss", level + 1 (0 is gbak), FTP and FS flag entries for a local database.
@@ -110,6 +115,28 @@ public class ServiceTests
             Assert.Equal(2L, K.GetValue("LastGbakID"));
             Assert.Equal(-1, K.GetValue("InProgress-1"));
         }
+    }
+
+    [Fact]
+    public void AScheduleOfOneTimeBacksUpOnceAtThatTime()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        TestEnv.CreateDatabase(Dir + "src.fdb", "one");
+        WriteSchedule(Dir + "src.fdb", In(3) + "000");
+        Assert.True(InsanityWorker.LoadStaticConfig());
+        InsanityWorker W = new InsanityWorker(Schedule);
+        try
+        {
+            TestEnv.WaitFor(() => File.Exists(Dir + "GbakArc/db/db-1.info"), 30);
+            // The time's 10-second window passes.
+            Thread.Sleep(12000);
+        }
+        finally
+        {
+            TestEnv.StopWorker(W);
+        }
+        Assert.Equal(new[] { "db-1.info" }, Directory.GetFiles(Dir + "GbakArc/db", "*.info").Select(Path.GetFileName));
     }
 
     [Fact]

@@ -162,3 +162,29 @@ public sealed class DialogAnswerer : IDisposable
         Ticker.Dispose();
     }
 }
+
+/// <summary>
+/// Hands each form that the code under test opens to Act once, on this thread's timer, as a
+/// user would answer a dialog.
+/// </summary>
+public sealed class FormDriver : IDisposable
+{
+    readonly System.Windows.Forms.Timer Ticker = new System.Windows.Forms.Timer { Interval = 200 };
+    readonly HashSet<Form> Seen = new HashSet<Form>();
+
+    public FormDriver(Action<Form> Act)
+    {
+        Ticker.Tick += (s, e) =>
+        {
+            foreach (Form F in Application.OpenForms.Cast<Form>().ToList())
+                if (F.Visible && Seen.Add(F))
+                    Act(F);
+        };
+        Ticker.Start();
+    }
+
+    public void Dispose()
+    {
+        Ticker.Dispose();
+    }
+}
