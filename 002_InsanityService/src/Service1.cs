@@ -69,6 +69,7 @@ namespace InsanityService
                 if (Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity", false) == null)
                 {
                     Stop();
+                    return;
                 }
 
                 thrdMain = new Thread(new ThreadStart(MainProc));
@@ -80,6 +81,7 @@ namespace InsanityService
                 ServiceStatusData.TimeStarted = DateTime.Now;
                 if (!InsanityWorker.LoadStaticConfig()) { 
                     Stop(); 
+                    return;
                 }
                 SendSyslogLine("Service is starting", 0);
 
@@ -89,6 +91,7 @@ namespace InsanityService
                     FileTools.WriteLineToFile("Less than 200MB available on system drive!", ServiceStatusData.LogPos, false);
                     SendSyslogLine("Not enough free space on system drive", 1);
                     Stop();
+                    return;
                 }
 
                 ServiceStatusData.ServiceVer = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
@@ -105,6 +108,7 @@ namespace InsanityService
                             FileTools.WriteLineToFile("Incorrect configuration (available space for backups>available space on selected drive)!", ServiceStatusData.LogPos, false);
                             SendSyslogLine("Incorrect configuration", 1);
                             Stop();
+                            return;
                         }
                     }
                 }
@@ -188,15 +192,20 @@ namespace InsanityService
                             Thread.Sleep(500);
                             sFilePath = (string)rkFailedUploads.GetValue(s, "c:\\nqmatakyvfile.txt");
                             sFileName = (string)rkFailedUploads.GetValue(s + " name", "file.backup");
-                            if (File.Exists(sFilePath))
+                            try
                             {
-                                using (WebClient wcFTPUpload = new WebClient())
+                                if (File.Exists(sFilePath))
                                 {
-                                    wcFTPUpload.UploadFile(InsanityWorker.FTP_Url + sFileName, sFilePath);
+                                    using (WebClient wcFTPUpload = new WebClient())
+                                    {
+                                        wcFTPUpload.UploadFile(InsanityWorker.FTP_Url + sFileName, sFilePath);
+                                    }
                                 }
+                                rkFailedUploads.DeleteValue(s, false);
+                                rkFailedUploads.DeleteValue(s + " name", false);
                             }
-                            rkFailedUploads.DeleteValue(s, false);
-                            rkFailedUploads.DeleteValue(s + " name", false);
+                            // A failed upload stays recorded for the next pass.
+                            catch (WebException ex) { UnhandledExceptionHandler(ex); }
                         }
                     }
                     rkFailedUploads.Flush();
@@ -220,6 +229,7 @@ namespace InsanityService
         void RldCfg()
         {
             ConfigReloadSemaphore.WaitOne();
+            bool bFtpUploadsHeld = false;
             try
             {
                 while (!ServiceStatusData.CurrentStatusOfService.StartsWith("Idle"))
@@ -227,7 +237,9 @@ namespace InsanityService
                     Thread.Sleep(500);
                 }
                 FTPUploadSemaphore.WaitOne();
+                bFtpUploadsHeld = true;
                 thrdMain.Abort();
+                thrdFTPWatchDog.Abort();
                 thrdMain = new Thread(new ThreadStart(MainProc));
                 LoadConfig();
                 thrdFTPWatchDog = new Thread(new ThreadStart(FTP_Watcher));
@@ -240,7 +252,8 @@ namespace InsanityService
             finally
             {
                 ConfigReloadSemaphore.Release();
-                FTPUploadSemaphore.Release();
+                if (bFtpUploadsHeld)
+                    FTPUploadSemaphore.Release();
             }
         }
 
@@ -267,9 +280,10 @@ namespace InsanityService
         bool LoadConfig()
         {
             string SyslogHost = "";
+            RegistryKey rkHKLM = null;
             try
             {
-                RegistryKey rkHKLM = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity", true);
+                rkHKLM = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity", true);
                 switch ((int)rkHKLM.GetValue("Priority", 2))
                 {
                     case 0:
@@ -317,6 +331,8 @@ namespace InsanityService
             }
             finally
             {
+                if (rkHKLM != null)
+                    rkHKLM.Close();
                 ServiceStatusData.LastConfigOfService = DateTime.Now;
             }
             return true;

@@ -108,7 +108,7 @@ namespace lannoLio
           PSI.WindowStyle = ProcessWindowStyle.Normal;
         Process PR = System.Diagnostics.Process.Start(PSI);
         PR.WaitForExit();
-        return true;
+        return PR.ExitCode == 0;
       }
       catch {}
 
@@ -131,7 +131,8 @@ namespace lannoLio
         if(File.Exists(System.IO.Path.ChangeExtension(BackUpPath, ".log")))
           File.Delete(System.IO.Path.ChangeExtension(BackUpPath, ".log"));
 
-        MemoryStream MS = new MemoryStream();
+        // gbak's output is kept in a temporary file beside the backup, which is gone once closed.
+        Stream MS = new FileStream(BackUpPath + ".tmp", FileMode.Create, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose);
 
         string Command = String.Format(" -B -USER {0} -PASSWORD {1} -Z -V {2} {3} {4} {5} {6} {7} {8} {9}:{10} {11} -Y {12}",
                                         QuoteArg(User), QuoteArg(Pass), ((Transportable) ? "-T" : "-NT"), ((GC) ? "-G" : ""),
@@ -161,6 +162,11 @@ namespace lannoLio
         }
         while((read = PR.StandardOutput.BaseStream.Read(buff, 0, 4194304)) > 0)
           MS.Write(buff, 0, read);
+        if(PR.ExitCode != 0)
+        {
+          MS.Dispose();
+          return false;
+        }
 
         FileCompression.CompressStream(MS, BackUpPath, dictionary, posStateBits, litContextBits, litPosBits, algorithm, numFastBytes, mf, LZMAP);
         MS.Dispose();
@@ -203,7 +209,7 @@ namespace lannoLio
 
         Process PR = Process.Start(PSI);
         PR.WaitForExit();
-        return true;
+        return PR.ExitCode == 0;
       }
       catch { }
 

@@ -54,14 +54,16 @@ namespace lannoLio
                 C.UploadProgressChanged += F.UploadProgressChanged;
                 C.UploadFileCompleted += F.UploadFileCompleted;
                 F.FullPathToFile = String.Format(Thread.CurrentThread.CurrentCulture, "ftp://{0}/{1}", Server, FI.Name);
-                C.UploadFileAsync(new Uri(String.Format(Thread.CurrentThread.CurrentCulture, "ftp://{0}:{1}@{2}/{3}", User, Pass, Server, FI.Name)),
+                C.UploadFileAsync(new Uri(String.Format(Thread.CurrentThread.CurrentCulture, "ftp://{0}:{1}@{2}/{3}", Uri.EscapeDataString(User), Uri.EscapeDataString(Pass), Server, FI.Name)),
                                   FI.FullName);
                 F.ShowDialog();
+                if(F.Error != null)
+                  throw F.Error;
               }
-              catch { F.Close(); }
+              catch { F.Close(); throw; }
             }
             else
-              C.UploadFile(String.Format(Thread.CurrentThread.CurrentCulture, "ftp://{0}:{1}@{2}/{3}", User, Pass, Server, FI.Name),
+              C.UploadFile(String.Format(Thread.CurrentThread.CurrentCulture, "ftp://{0}:{1}@{2}/{3}", Uri.EscapeDataString(User), Uri.EscapeDataString(Pass), Server, FI.Name),
                            FI.FullName);
           }
           return true;
@@ -137,13 +139,15 @@ namespace lannoLio
       WriteLineSemaphore.WaitOne();
       try
       {
-        StreamWriter SW = new StreamWriter(File, true);
-        if(RawLine)
-          SW.WriteLine(Line);
-        else
-          SW.WriteLine(System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss", System.Threading.Thread.CurrentThread.CurrentCulture) + " : " + Line);
-        SW.Flush();
-        SW.Close();
+        using(StreamWriter SW = new StreamWriter(File, true))
+        {
+          if(RawLine)
+            SW.WriteLine(Line);
+          else
+            SW.WriteLine(System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss", System.Threading.Thread.CurrentThread.CurrentCulture) + " : " + Line);
+          SW.Flush();
+          SW.Close();
+        }
       }
       catch {}
       finally { WriteLineSemaphore.Release(); }
@@ -161,7 +165,7 @@ namespace lannoLio
         FileInfo F = GetOldestFile(Dir);
         if( F == null )
           return;
-        foreach(string S in Directory.GetFiles(F.DirectoryName, F.Name.Replace( F.Extension, ".*")))
+        foreach(string S in Directory.GetFiles(F.DirectoryName, Path.GetFileNameWithoutExtension(F.Name) + ".*"))
         {
           try
           {
@@ -189,9 +193,9 @@ namespace lannoLio
         case("B") :
           return FileSize+(ExpectedInc);
         case("KB") :
-          return FileSize+(ExpectedInc*1024);
+          return FileSize+(ExpectedInc*1024L);
         case("MB") :
-          return FileSize+(ExpectedInc*1024*1024);
+          return FileSize+(ExpectedInc*1024L*1024);
       }
 
       return FileSize;
@@ -209,11 +213,9 @@ namespace lannoLio
         {
           if(Path.GetExtension(S).Equals(".info"))
             continue;
-          if(PreviousFi == null)
-            PreviousFi = new FileInfo(S);
           Tmp = S;
           FileInfo Tmpfi = new FileInfo(Tmp);
-          if(Tmpfi.CreationTime > PreviousFi.CreationTime)
+          if(PreviousFi == null || Tmpfi.CreationTime > PreviousFi.CreationTime)
           {
             if(CurrentFi.CreationTime > Tmpfi.CreationTime)
             {

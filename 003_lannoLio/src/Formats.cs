@@ -11,7 +11,9 @@ namespace lannoLio
       KB,
       MB,
       GB,
-      TB
+      TB,
+      PB,
+      EB
     }
     
     public static bool IsSmaller(string A, string B)
@@ -49,7 +51,7 @@ namespace lannoLio
 
     public static string TimeSpanToString(TimeSpan TS)
     {
-      return (DateTime.Parse(TS.ToString(), Thread.CurrentThread.CurrentCulture)).ToString("HH:mm:ss", Thread.CurrentThread.CurrentCulture);
+      return (TS < TimeSpan.Zero ? "-" : "") + ((int)Math.Abs(TS.TotalHours)).ToString("00", Thread.CurrentThread.CurrentCulture) + TS.ToString(@"\:mm\:ss", Thread.CurrentThread.CurrentCulture);
     }
   }
 }

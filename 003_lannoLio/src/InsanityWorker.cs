@@ -326,7 +326,7 @@ namespace lannoLio
                         Interlocked.Exchange( ref sGbakPos, (string)reg.GetValue( "GbakPos", @"C:\Program Files\Firebird\Firebird_2_0\bin\gbak.exe" ) );
                         Interlocked.Exchange( ref sNBackupPos, (string)reg.GetValue( "NbackupPos", @"C:\Program Files\Firebird\Firebird_2_0\bin\nbackup.exe" ) );
                         sFTP_URL = string.Format( System.Threading.Thread.CurrentThread.CurrentCulture, "ftp://{0}:{1}@{2}/",
-                            (string)reg.GetValue( "FTP_User", "user" ), Security.DecryptStr( (string)reg.GetValue( "FTP_Pass", "" ), "ENCRYPTION_KEY_PLACEHOLDER" ),
+                            Uri.EscapeDataString( (string)reg.GetValue( "FTP_User", "user" ) ), Uri.EscapeDataString( Security.DecryptStr( (string)reg.GetValue( "FTP_Pass", "" ), "ENCRYPTION_KEY_PLACEHOLDER" ) ),
                             (string)reg.GetValue( "FTP_Path", "ftp.example" ) );
                         sFS_MirrorPath = (string)reg.GetValue( "FS_MirrorPath", @"D:\backupsmirror\" );
                         iFTP_Retry = (int)reg.GetValue( "FTP_Retry", 0 );
@@ -401,11 +401,12 @@ namespace lannoLio
                 {
                     string sTemp = "";
                     bool bSettingsLocked = false;
+                    RegistryKey reg = null;
                     try
                     {
                         #region Checks
                             // Open Regkeyname
-                            RegistryKey reg = Registry.LocalMachine.OpenSubKey( sRegistryKeyName, false );
+                            reg = Registry.LocalMachine.OpenSubKey( sRegistryKeyName, false );
                             if ( reg == null )
                                 return false;
                             if ( ((int)reg.GetValue("ConfigVer",0)) < 1 )
@@ -455,7 +456,7 @@ namespace lannoLio
                             // time, 1 level digit, 1 FTP flag, 1 mirror flag. For example
                             // "08:15:00211" is 08:15, level 1, FTP on, mirror on. Trailing
                             // characters that do not fill a whole record make Substring throw on
-                            // the last pass.
+                            // the last pass, and the load fails.
                             BackUpTimeSpans = new BackUpInfo[ iLen / 11 ];
                             int j = 0;
                             while ( i < iLen )
@@ -524,16 +525,16 @@ namespace lannoLio
                     catch ( Exception ex )
                     {
                         UnhandledExceptionHandler( ex );
+                        return false;
                     }
                     finally
                     {
                         dtLastConfig = DateTime.Now;
+                        if ( reg != null )
+                            reg.Close();
                         if ( bSettingsLocked )
                             semInstanceSettingChanges.Release();
                     }
-                    // This returns true even after an exception was caught and logged, so callers
-                    // cannot tell a partial load from a full one. Only the early exits return
-                    // false.
                     return true;
                 }
             #endregion
@@ -543,10 +544,8 @@ namespace lannoLio
                     try
                     {
                         bRunning = false;
-                        // Only a thread in the Running state is aborted. A thread that is sleeping
-                        // or waiting, which is usual between backups, is left alone and exits only
-                        // when it next checks bRunning.
-                        if ( ( thrdMain != null ) && ( thrdMain.ThreadState == System.Threading.ThreadState.Running ) )
+                        // The thread is aborted whether it runs or sleeps until its next backup.
+                        if ( ( thrdMain != null ) && thrdMain.IsAlive )
                             thrdMain.Abort();
                     }
                     catch { }
@@ -716,15 +715,14 @@ namespace lannoLio
                             // checked against that entry's level, because the schedule may have
                             // changed since the value was written.
                             bId = (int)reg.GetValue( "InProgress-1", -1 );
-                            if ( ( bId >= 0 ) && ( BackUpInfoArray[ bId ].Lvl == -1 ) )
+                            if ( ( bId >= 0 ) && ( bId < BackUpInfoArray.Length ) && ( BackUpInfoArray[ bId ].Lvl == -1 ) )
                                 CreateBackUp( BackUpInfoArray[ bId ].FTP, BackUpInfoArray[ bId ].FS, true );
                             for ( int i = 0; i < 5; i++ )
                             {
                                 bId = (int)reg.GetValue( "InProgress" + i, -1 );
                                 // The stored id indexes the current schedule array. An id beyond
-                                // the array length after a shorter schedule is loaded throws out
-                                // of here into MainProc's start-up.
-                                if ( ( bId >= 0 ) && ( BackUpInfoArray[ bId ].Lvl == i ) )
+                                // the array length after a shorter schedule is loaded is skipped.
+                                if ( ( bId >= 0 ) && ( bId < BackUpInfoArray.Length ) && ( BackUpInfoArray[ bId ].Lvl == i ) )
                                     CreateIncBackUP( BackUpInfoArray[ bId ].Lvl, BackUpInfoArray[ bId ].FTP, BackUpInfoArray[ bId ].FS, true );
                             }
                         }
@@ -1030,6 +1028,7 @@ namespace lannoLio
                         semFTP_Uploads.WaitOne();
                         FileInfo fi = (FileInfo)Prm;
                         string sUploadName = fi.Name;
+                        bool bUploaded = false;
                         try
                         {
                             if ( bStaticFtpNames )
@@ -1055,6 +1054,7 @@ namespace lannoLio
                                         wc.UploadFile( sFTP_URL + sUploadName, fi.FullName );
                                         FileTools.WriteLineToFile( "Uploaded " + fi.FullName, LogPos, false );
                                         SendSyslogLine( "Uploaded " + fi.FullName, 1 );
+                                        bUploaded = true;
                                         return;
                                     }
                                     catch { }
@@ -1065,10 +1065,8 @@ namespace lannoLio
                         catch { }
                         finally
                         {
-                            // This event fires in finally, so it is raised after failed uploads as
-                            // well as successful ones. Handlers should not take it as proof of
-                            // success.
-                            if ( InsanityWorkerUploadedViaFtpEvent != null )
+                            // This event fires in finally, and only after a successful upload.
+                            if ( bUploaded && InsanityWorkerUploadedViaFtpEvent != null )
                                 InsanityWorkerUploadedViaFtpEvent( this, fi.FullName, DateTime.Now );
                             semFTP_Uploads.Release();
                         }
@@ -1125,7 +1123,13 @@ namespace lannoLio
                         // "n/a" is the registry default meaning error mail is off.
                         if ( string.IsNullOrEmpty( Line ) || string.IsNullOrEmpty(sMailForErrorLogging) || sMailForErrorLogging.Equals("n/a") )
                             return;
-                        smtpcErrLog.SendAsync( "insanity@mail.example", sMailForErrorLogging, "Unhandled exception", Line, Line );
+                        // One mail at a time: the client refuses a send while another is under way.
+                        try
+                        {
+                            lock ( smtpcErrLog )
+                                smtpcErrLog.Send( "insanity@mail.example", sMailForErrorLogging, "Unhandled exception", Line );
+                        }
+                        catch { }
                     }
                 #endregion
                 #region aCaro
@@ -1184,7 +1188,7 @@ namespace lannoLio
                                         ( Lvl < 1 ) ? "" : ( ( -LastID[ 1 ] ).ToString( System.Threading.Thread.CurrentThread.CurrentCulture ) ),
                                         ( -LastID[ 0 ] ).ToString( System.Threading.Thread.CurrentThread.CurrentCulture ) );
                                 }
-                                while ( File.Exists( sNBackupDir + @"\lvl" + Lvl + @"\" + sFileName ) );
+                                while ( File.Exists( sNBackupDir + @"\lvl" + Lvl + @"\" + sFileName + ".zip" ) || File.Exists( sNBackupDir + @"\lvl" + Lvl + @"\" + sFileName + ".lzma" ) );
                                 reg.SetValue( string.Format( System.Threading.Thread.CurrentThread.CurrentCulture, "NBackUpLvl{0}ID", Lvl.ToString( System.Threading.Thread.CurrentThread.CurrentCulture ) ), LastID[ Lvl ], RegistryValueKind.QWord );
                                 reg.Flush();
                                 reg.Close();

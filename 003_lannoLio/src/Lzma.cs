@@ -77,6 +77,12 @@ namespace lannoLio
                     fi.Close();
                     continue;
                 }
+                catch
+                {
+                    if (fi != null)
+                        fi.Close();
+                    throw;
+                }
 
                 break;
 
@@ -149,7 +155,6 @@ namespace lannoLio
                     }
                 }
             }
-            catch { }
             finally
             {
                 if (fi != null && fi.CanRead)
@@ -176,46 +181,42 @@ namespace lannoLio
 		CoderPropID.EndMarker
 	    };
 
-            try
+            // Properties[0] must hold a boxed int exponent on entry. The loop stops at 8,
+            // which is a 256-byte dictionary.
+            for (int i = (int)Properties[0]; i >= 8; i--)
             {
-                // Properties[0] must hold a boxed int exponent on entry. The loop stops at 8,
-                // which is a 256-byte dictionary.
-                for (int i = (int)Properties[0]; i >= 8; i--)
+                try
                 {
-                    try
+                    if (System.IO.File.Exists(OutFile))
+                        System.IO.File.Delete(OutFile);
+
+                    using (var fi = new FileStream(InFile, FileMode.Open, FileAccess.Read))
                     {
-                        if (System.IO.File.Exists(OutFile))
-                            System.IO.File.Delete(OutFile);
-
-                        using (var fi = new FileStream(InFile, FileMode.Open, FileAccess.Read))
+                        using (var fo = new FileStream(OutFile, FileMode.Create, FileAccess.Write))
                         {
-                            using (var fo = new FileStream(OutFile, FileMode.Create, FileAccess.Write))
-                            {
-                                // This overwrites the caller's array, so after the call
-                                // Properties[0] holds the size in bytes rather than the exponent.
-                                // Its order must match `coders`.
-                                Properties[0] = 1 << i;
+                            // This overwrites the caller's array, so after the call
+                            // Properties[0] holds the size in bytes rather than the exponent.
+                            // Its order must match `coders`.
+                            Properties[0] = 1 << i;
 
-                                var encoder = new Encoder();
-                                encoder.SetCoderProperties(coders, Properties);
-                                encoder.WriteCoderProperties(fo);
-                                long fileSize = fi.Length;
-                                for (int index = 0; index < 8; index++)
-                                    fo.WriteByte((byte)(fileSize >> (8 * index)));
+                            var encoder = new Encoder();
+                            encoder.SetCoderProperties(coders, Properties);
+                            encoder.WriteCoderProperties(fo);
+                            long fileSize = fi.Length;
+                            for (int index = 0; index < 8; index++)
+                                fo.WriteByte((byte)(fileSize >> (8 * index)));
 
-                                encoder.Code(fi, fo, -1, -1, LZMAP);
-                                fo.Close();
-                            }
-                            fi.Close();
+                            encoder.Code(fi, fo, -1, -1, LZMAP);
+                            fo.Close();
                         }
-
-                        break;
-
+                        fi.Close();
                     }
-                    catch (OutOfMemoryException) { }
+
+                    break;
+
                 }
+                catch (OutOfMemoryException) { }
             }
-            catch { }
         }
 
         public static void CompressFile(string InFile, string OutFile)

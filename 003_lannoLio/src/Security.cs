@@ -13,19 +13,22 @@ namespace lannoLio
     public static string MD5_File( string filename )
     {
       Stream fs = null;
+      byte[] Hash;
       while( true )
         try
         {
           using( fs = File.Open( filename, FileMode.Open, FileAccess.Read, FileShare.Read ) )
-            Hasher.ComputeHash( fs );
+            lock( Hasher )
+              Hash = Hasher.ComputeHash( fs );
           break;
         }
-        catch
+        catch( IOException ) when( File.Exists( filename ) )
         {
+          // A file that is still being written is tried again.
           Thread.Sleep( 50 );
           continue;
         }
-      return BitConverter.ToString( Hasher.Hash ).Replace( "-", "" ).ToUpper( Thread.CurrentThread.CurrentCulture );
+      return BitConverter.ToString( Hash ).Replace( "-", "" ).ToUpper( Thread.CurrentThread.CurrentCulture );
     }
   }
 

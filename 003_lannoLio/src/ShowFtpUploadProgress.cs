@@ -11,6 +11,7 @@ namespace Tools.IO
     private Label lblFile;
     private Label lblBytes;
     private bool Completed = false;
+    public Exception Error;
 
     public string FullPathToFile
     {
@@ -70,6 +71,7 @@ namespace Tools.IO
 
     public void UploadFileCompleted(object sender, UploadFileCompletedEventArgs e)
     {
+      Error = e.Error;
       Completed = true;
       if(IsHandleCreated)
         BeginInvoke(new MethodInvoker(Close));
