@@ -57,6 +57,18 @@ public class FormTests
             Click(3);
             Assert.Equal(new[] { "db-1.zip", "db-Lvl-0-1.zip", "db-2.lzma" }, Column(Lv, 0));
         }
+        // Sizes as a culture with a decimal comma writes them.
+        System.Globalization.CultureInfo Culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("bg-BG");
+        try
+        {
+            MainListViewColumnSorter Sorter = new MainListViewColumnSorter { SortColumn = 1, Order = SortOrder.Ascending };
+            Assert.True(Sorter.Compare(new ListViewItem(new[] { "a", "1,5 KB" }), new ListViewItem(new[] { "b", "2 KB" })) < 0);
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = Culture;
+        }
     }
 
     [Fact]
@@ -127,7 +139,15 @@ public class FormTests
                 AddTime(F, "01:00:00", -1, false);
                 Save(F);
             }
-            Assert.Equal(new[] { "Грешка" }, Answers.Captions.Where(c => c != "Въпрос"));
+            // A limit that is not a number writes nothing.
+            using (BackUpConfigForm F = OpenEditor(Schedules + "two"))
+            {
+                Find<TextBox>(F, "txtAlias").Text = "second";
+                Find<DataGridView>(F, "dgvLimits")[1, 2].Value = "";
+                AddTime(F, "01:00:00", -1, false);
+                Save(F);
+            }
+            Assert.Equal(new[] { "Грешка", "Грешка" }, Answers.Captions.Where(c => c != "Въпрос"));
             using (RegistryKey K = Registry.LocalMachine.OpenSubKey(Schedules + "two"))
                 Assert.Null(K.GetValue("BackupTimes"));
         }
@@ -164,6 +184,14 @@ public class FormTests
             Find<NumericUpDown>(F, "nudAutoGenLvl").Value = 1;
             TestEnv.Call(F, "AutoGen");
             Assert.Equal(new[] { "00:00:00 1 0 0", "08:00:00 1 0 0", "16:00:00 1 0 0" }, Times(F));
+
+            // The button's run with no count generates nothing and gives the group back.
+            Find<RadioButton>(F, "rbTimecounts").Checked = true;
+            Find<TextBox>(F, "txtTimecounts").Text = "";
+            Find<Button>(F, "btnAutoGen").PerformClick();
+            TestEnv.WaitFor(() => Find<GroupBox>(F, "gbAutoGen").Enabled, 10);
+            Assert.True(Find<GroupBox>(F, "gbAutoGen").Enabled);
+            Assert.Equal(3, Times(F).Length);
         }
     }
 
@@ -183,7 +211,8 @@ public class FormTests
             if (TempDir != null)
                 Find<TextBox>(F, "txtTempDir").Text = TempDir;
             TestEnv.Call(F, "CreateBackUp");
-            Assert.DoesNotContain(Answers.Captions, c => c != "Инфо");
+            // A failure is told, not passed over.
+            Assert.Equal(TempDir == null ? new[] { "Инфо" } : new[] { "Грешка" }, Answers.Captions.ToArray());
             Assert.True(F.IsDisposed);
         }
         Assert.Equal(TempDir == null, File.Exists(Path.ChangeExtension(Archive, ".info")));
@@ -221,7 +250,7 @@ public class FormTests
     }
 
     // Runs the Restore dialog's own restore step.
-    static void RestoreWithForm(string Archive, string Db, bool Internal)
+    static void RestoreWithForm(string Archive, string Db, bool Internal, string Pass = TestEnv.Pass)
     {
         using (DialogAnswerer Answers = new DialogAnswerer("OK"))
         using (Restore F = new Restore(Archive))
@@ -232,11 +261,12 @@ public class FormTests
             if (!Internal)
             {
                 Find<TextBox>(F, "txtFB_Host").Text = "127.0.0.1/3050";
-                Find<TextBox>(F, "txtFB_Pass").Text = TestEnv.Pass;
+                Find<TextBox>(F, "txtFB_Pass").Text = Pass;
             }
             Find<TextBox>(F, "txtFB_Path").Text = Db;
             TestEnv.Call(F, Internal ? "_RestoreInternal" : "_Restore");
-            Assert.Equal(new[] { "Готово" }, Answers.Captions);
+            // gbak's refusal is told as a failure.
+            Assert.Equal(new[] { Pass == TestEnv.Pass ? "Готово" : "Грешка" }, Answers.Captions);
             Assert.True(F.IsDisposed);
         }
     }
@@ -256,6 +286,7 @@ public class FormTests
 
         RestoreWithForm(Dir + "db.zip", Dir + "fromzip.fdb", false);
         RestoreWithForm(Dir + "db.lzma", Dir + "fromlzma.fdb", false);
+        RestoreWithForm(Dir + "db.lzma", Dir + "refused.fdb", false, "wrong");
         Assert.Equal(new[] { "x", "y" }, TestEnv.Names(Dir + "fromzip.fdb"));
         Assert.Equal(new[] { "x", "y" }, TestEnv.Names(Dir + "fromlzma.fdb"));
         Assert.Empty(Directory.GetFiles(Dir + "Temp"));
@@ -302,6 +333,37 @@ public class FormTests
         }
         Assert.Equal(new[] { "a", "row0", "row1", "row2" }, TestEnv.Names(Dir + "restored.fdb"));
         Assert.Empty(Directory.GetFiles(Dir + "Temp"));
+
+        // A gap in the chain: the backups after it stay.
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (RestoreNBackup F = new RestoreNBackup(Path.GetFullPath(Files[2])))
+        {
+            F.Show();
+            Find<TextBox>(F, "txtNBKlvl1").Text = "n/a";
+            Find<ComboBox>(F, "cbFBNPath").Text = Dir + "gap.fdb";
+            TestEnv.Call(F, "CreateBackUp");
+            Assert.True(F.IsDisposed);
+        }
+        Assert.True(Files.All(File.Exists));
+
+        // A level typed by hand whose lower level is left unpicked is an error that the dialog shows.
+        File.Copy(Files[1], Dir + "man1.lzma");
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (new FormDriver(D =>
+        {
+            if (!(D is NumberInputDialog))
+                return;
+            ((NumberInputDialog)D).txtNumber.Text = "1";
+            Find<Button>(D, "btnOK").PerformClick();
+        }))
+        using (RestoreNBackup F = new RestoreNBackup(Dir + "man1.lzma"))
+        {
+            F.Show();
+            Find<ComboBox>(F, "cbFBNPath").Text = Dir + "manual.fdb";
+            TestEnv.Call(F, "CreateBackUp");
+            Assert.True(F.IsDisposed);
+            Assert.Equal(new[] { "Предупреждение", "Необработена грешка" }, Answers.Captions);
+        }
     }
 
     static string[] Mail(string File, string Server)
@@ -333,6 +395,21 @@ public class FormTests
         Assert.Contains(Convert.ToBase64String(Data), Sent);
 
         Assert.Equal(new[] { "Неуспешно изпращане!" }, Mail(Dir + "db-1.zip", "127.0.0.2"));
+
+        // Sent as it is from the temp folder, the backup stays there.
+        File.WriteAllBytes(Dir + "Temp/db-2.zip", Data);
+        Assert.Equal(new[] { "Успех!" }, Mail(Dir + "Temp/db-2.zip", "127.0.0.1"));
+        Assert.True(File.Exists(Dir + "Temp/db-2.zip"));
+
+        // No recipient is an error that the dialog shows.
+        using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+        using (SendMail F = new SendMail(Dir + "db-1.zip", false))
+        {
+            F.Show();
+            Find<TextBox>(F, "txtTo").Text = "";
+            TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
+            Assert.Equal(new[] { "Необработена грешка" }, Answers.Captions);
+        }
     }
 
     [Fact]
@@ -356,6 +433,22 @@ public class FormTests
         new ZipHelper().ExtractFilesFromZip(Path.Combine(TestEnv.FtpRoot, Name + ".zip"), Dir + "out", "");
         Assert.Equal(Data, File.ReadAllBytes(Dir + "out/" + Name + ".fbk"));
         Assert.Empty(Directory.GetFiles(Dir + "Temp"));
+
+        // A backup in the temp folder stays after its recompression, and one sent as it is
+        // needs no temp folder.
+        File.WriteAllBytes(Dir + "Temp/" + Name + ".fbk", Data);
+        foreach (bool Recompress in new[] { true, false })
+            using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+            using (UploadFTP F = new UploadFTP(Dir + "Temp/" + Name + ".fbk", true))
+            {
+                F.Show();
+                Find<RadioButton>(F, Recompress ? "rbZIP" : "rbNC").Checked = true;
+                if (!Recompress)
+                    Find<TextBox>(F, "txtTempDir").Text = "";
+                TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
+                Assert.True(F.IsDisposed);
+                Assert.Equal(Data, File.ReadAllBytes(Dir + "Temp/" + Name + ".fbk"));
+            }
     }
 
     // Picks the home folder ("Personal") in the folder browser.
@@ -428,6 +521,27 @@ public class FormTests
             Assert.Equal(new[] { "Успех!", "Инфо" }, Answers.Captions);
         }
         Assert.Equal(new[] { true, true }, OnDialogsThread);
+
+        // gbak refuses a wrong password: no archive and no .info, and the dialog says so.
+        string Refused = Dir + "refused.lzma";
+        foreach (bool OnTheFly in new[] { false, true })
+            using (DialogAnswerer Answers = new DialogAnswerer("OK"))
+            using (GbakBackUp F = new GbakBackUp())
+            {
+                F.Show();
+                Find<TextBox>(F, "txtFBHost").Text = "127.0.0.1/3050";
+                Find<ComboBox>(F, "cbFbPath").Text = Dir + "src.fdb";
+                Find<TextBox>(F, "txtFBPass").Text = "wrong";
+                Find<RadioButton>(F, "rbLZMA").Checked = true;
+                Find<CheckBox>(F, "cbRamBasedBackup").Checked = OnTheFly;
+                Find<TextBox>(F, "txtBackUpName").Text = Refused;
+                TestEnv.Call(F, "CreateBackUp");
+                Assert.Equal(new[] { "Грешка" }, Answers.Captions);
+                Assert.False(File.Exists(Refused) || File.Exists(Path.ChangeExtension(Refused, ".info")));
+                // On the fly is LZMA's alone.
+                Find<RadioButton>(F, "rbZIP").Checked = true;
+                Assert.False(Find<CheckBox>(F, "cbRamBasedBackup").Checked);
+            }
         Assert.Equal(File.ReadAllBytes(Archive), File.ReadAllBytes(Path.Combine(TestEnv.FtpRoot, Path.GetFileName(Archive))));
     }
 

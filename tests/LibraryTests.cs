@@ -26,6 +26,10 @@ public class LibraryTests
         Assert.Equal(Data, File.ReadAllBytes(Dir + "out.fbk"));
         Assert.Equal(Data.Length, Progress.InBytes);
         Assert.True(new FileInfo(Dir + "in.lzma").Length < Data.Length);
+
+        // A missing input is an error for the caller, not an empty archive.
+        Assert.ThrowsAny<IOException>(() => FileCompression.CompressFile(Dir + "gone.fbk", Dir + "gone.lzma", Properties, null));
+        Assert.ThrowsAny<IOException>(() => FileCompression.CompressFile(Dir + "gone.fbk", Dir + "gone.lzma"));
     }
 
     [Fact]
@@ -47,6 +51,22 @@ public class LibraryTests
         Assert.False(File.Exists(Dir + "db-1.zip") || File.Exists(Dir + "db-1.info"));
         Assert.False(File.Exists(Dir + "db-2.zip") || File.Exists(Dir + "db-2.info"));
         Assert.True(File.Exists(Dir + "db-3.zip") && File.Exists(Dir + "db-3.info"));
+    }
+
+    [Fact]
+    public void APreviousLevelIsOlderThanTheCurrentFileAndAMissingFileIsNotHashed()
+    {
+        string Dir = TestEnv.NewDir();
+        Directory.CreateDirectory(Dir + "lvl0");
+        Directory.CreateDirectory(Dir + "lvl1");
+        File.WriteAllBytes(Dir + "lvl1/db-Lvl-1-1-1.zip", new byte[10]);
+        File.WriteAllBytes(Dir + "lvl0/db-Lvl-0-2.zip", new byte[10]);
+        File.SetLastWriteTime(Dir + "lvl1/db-Lvl-1-1-1.zip", DateTime.Now.AddHours(-2));
+        // The only level 0 was made after the level 1 file: it is not its base.
+        Assert.Equal("", FileTools.GetPreviousFile(Dir + "lvl0", Dir + "lvl1/db-Lvl-1-1-1.zip"));
+
+        System.Threading.Tasks.Task<string> Hash = System.Threading.Tasks.Task.Run(() => Hashes.MD5_File(Dir + "gone.zip"));
+        Assert.ThrowsAny<Exception>(() => Hash.Wait(10000));
     }
 
     static void AssertRestores(string Dir, string Fbk, string[] Rows)
@@ -87,11 +107,18 @@ public class LibraryTests
 
         Assert.True(FbTools.CreateCompressedGbakBackup(TestEnv.User, TestEnv.Pass, Host, Dir + "src.fdb", TestEnv.Gbak, Dir + "fly.lzma",
                                                        true, true, false, false, false, false, true, 23, 2, 3, 0, 1, 128, "bt4", new LZMA_Progressbar()));
-        FileTools.CreateBackupInfo(Dir + "fly.lzma", Start, TimeSpan.FromSeconds(75));
+        FileTools.CreateBackupInfo(Dir + "fly.lzma", Start, TimeSpan.FromSeconds(75) + TimeSpan.FromDays(1));
 
         FileCompression.DecompressFile(Dir + "fly.lzma", Dir + "fly.fbk", null);
         AssertRestores(Dir, Dir + "fly.fbk", new[] { "gamma" });
-        Assert.Equal(Dir + "fly.lzma|" + new FileInfo(Dir + "fly.lzma").Length + "|02.01.2026 03:04:05|00:01:15|" + Hashes.MD5_File(Dir + "fly.lzma") + "|",
+        // gbak's failures give false: a wrong password, and a restore onto an existing database.
+        Assert.False(FbTools.CreateCompressedGbakBackup(TestEnv.User, "wrong", Host, Dir + "src.fdb", TestEnv.Gbak, Dir + "no.lzma",
+                                                        true, true, false, false, false, false, true, 23, 2, 3, 0, 1, 128, "bt4", new LZMA_Progressbar()));
+        Assert.False(FbTools.CreateGbakBackup(TestEnv.User, "wrong", Host, Dir + "src.fdb", TestEnv.Gbak, Dir + "no.fbk",
+                                              true, true, false, false, false, false, true, true));
+        Assert.False(FbTools.RestoreGbakBackup(TestEnv.User, TestEnv.Pass, Host, Dir + "src.fdb", TestEnv.Gbak, Dir + "fly.fbk",
+                                               false, false, false, false, false, false, 8192, true));
+        Assert.Equal(Dir + "fly.lzma|" + new FileInfo(Dir + "fly.lzma").Length + "|02.01.2026 03:04:05|24:01:15|" + Hashes.MD5_File(Dir + "fly.lzma") + "|",
                      File.ReadAllText(Dir + "fly.info").Trim());
     }
 
@@ -110,5 +137,20 @@ public class LibraryTests
         Assert.Equal(Data, File.ReadAllBytes(Path.Combine(TestEnv.FtpRoot, Name)));
 
         Assert.False(FileTools.UploadViaFtp("127.0.0.1:2121", "insanity", "wrong", ref FI, 1, false));
+        Assert.False(FileTools.UploadViaFtp("127.0.0.1:2121", "insanity", "wrong", ref FI, 0, true));
+
+        // A password with characters that an address reserves.
+        Directory.CreateDirectory(Dir + "srv");
+        System.Diagnostics.Process Server = System.Diagnostics.Process.Start("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 2122 -w -d " + Dir + "srv -u insanity -P in#sa@n/ity");
+        try
+        {
+            TestEnv.WaitFor(() => { try { new System.Net.Sockets.TcpClient("127.0.0.1", 2122).Close(); return true; } catch { return false; } }, 10);
+            Assert.True(FileTools.UploadViaFtp("127.0.0.1:2122", "insanity", "in#sa@n/ity", ref FI, 0, false));
+            Assert.Equal(Data, File.ReadAllBytes(Dir + "srv/" + Name));
+        }
+        finally
+        {
+            Server.Kill();
+        }
     }
 }

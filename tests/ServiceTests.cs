@@ -168,12 +168,23 @@ public class ServiceTests
         Assert.Contains(W.NbackupRunString.Replace("{0}", "1").Replace("{1}", "x"), "-U SYSDBA -P masterkey -B 1 \"" + Dir + "src.fdb\" \"x.nbk\"");
         Assert.Contains(Lvl1.Replace("/", ""), Failed.GetValueNames().Select(n => ((string)Failed.GetValue(n)).Replace("/", "").Replace("\\", "")));
 
+        // With the server out of reach, the watchdog keeps the record for its next pass.
+        Registry.LocalMachine.OpenSubKey(TestEnv.InsanityKey, true).SetValue("FTP_Path", "127.0.0.1:1");
+        Assert.True(InsanityWorker.LoadStaticConfig());
+        Thread Watchdog = new Thread(() => TestEnv.Call(new InsanityService.Service1(), "FTP_Watcher"));
+        Watchdog.Start();
+        Thread.Sleep(3000);
+        Assert.True(Watchdog.IsAlive);
+        Watchdog.Abort();
+        Assert.Equal(2, Failed.GetValueNames().Length);
+
         // The watchdog's pass sends it with the mended password.
+        Registry.LocalMachine.OpenSubKey(TestEnv.InsanityKey, true).SetValue("FTP_Path", "127.0.0.1:2121");
         Registry.LocalMachine.OpenSubKey(TestEnv.InsanityKey, true).SetValue("FTP_Pass", Security.EncryptStr("insanity", TestEnv.Key));
         Assert.True(InsanityWorker.LoadStaticConfig());
         string Sent = Path.Combine(TestEnv.FtpRoot, "db-Lvl-1-1-1.zip");
         File.Delete(Sent);
-        Thread Watchdog = new Thread(() => TestEnv.Call(new InsanityService.Service1(), "FTP_Watcher"));
+        Watchdog = new Thread(() => TestEnv.Call(new InsanityService.Service1(), "FTP_Watcher"));
         Watchdog.Start();
         TestEnv.WaitFor(() => Registry.LocalMachine.OpenSubKey(TestEnv.InsanityKey + @"\FailedUploads").GetValueNames().Length == 0, 20);
         Watchdog.Abort();
@@ -185,6 +196,32 @@ public class ServiceTests
             "-U SYSDBA -P masterkey -R " + Dir + "restored.fdb " + Dir + "Temp/db-Lvl-0-1.nbk " + Dir + "Temp/db-Lvl-1-1-1.nbk");
         P.WaitForExit();
         Assert.Equal(new[] { "a", "b" }, TestEnv.Names(Dir + "restored.fdb"));
+    }
+
+    [Fact]
+    public void AWorkerWithBrokenTimesStaysDownAndAStoppedOneEndsAtOnce()
+    {
+        string Dir = TestEnv.NewDir();
+        TestEnv.FreshSettings(Dir);
+        Assert.True(InsanityWorker.LoadStaticConfig());
+        string Tomorrow = DateTime.Now.AddHours(-1).ToString("HH:mm:ss") + "000";
+        // Characters after the last whole entry.
+        WriteSchedule(Dir + "src.fdb", Tomorrow + "1x");
+        Assert.False(new InsanityWorker(Schedule).IsRunning);
+
+        WriteSchedule(Dir + "src.fdb", Tomorrow);
+        Directory.CreateDirectory(Dir + "NBackupArc/db/lvl0");
+        File.WriteAllBytes(Dir + "NBackupArc/db/lvl0/db-Lvl-0-1.zip", new byte[1]);
+        InsanityWorker W = new InsanityWorker(Schedule);
+        TestEnv.WaitFor(() => W.CurrentStatus == "Idle", 10);
+        // An unfinished level 0 of an entry that the shorter schedule no longer has is passed over.
+        Registry.LocalMachine.OpenSubKey(Schedule, true).SetValue("InProgress0", 3, RegistryValueKind.DWord);
+        TestEnv.Call(W, "CheckForUnfinishedBackups");
+        // The next level 0 name passes over the archive that is already there.
+        Assert.Equal("db-Lvl-0-2", TestEnv.Call(W, "GetNextAutoBackupName", 0));
+
+        W.Stop();
+        Assert.True(TestEnv.Get<Thread>(W, "thrdMain").Join(5000));
     }
 
     static string Status()

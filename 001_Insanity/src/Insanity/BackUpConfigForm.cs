@@ -938,7 +938,7 @@ namespace Insanity
                         }
                         else
                         {
-                            if (int.Parse(m.Groups[2].Value) < 1)
+                            if (int.Parse(m.Groups[1].Value) == 2 && int.Parse(m.Groups[2].Value) < 1)
                             {
                                 MessageBox.Show(this, "Използвате стара версия на Firebird. Ако нямате основателна причина, моля обновете до 2.1.0 или по-нова!",
                                     "Има по-нова версия на Firebird!", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
@@ -971,8 +971,7 @@ namespace Insanity
         private void btnAutoGen_Click(object sender, EventArgs e)
         {
             // AutoGen runs on a worker thread, and the group box is disabled until it finishes.
-            // AutoGen turns it back on only in its success path, so an early return or an
-            // exception leaves the group box disabled.
+            // AutoGen turns it back on in finally, whether it generated times or not.
             Thread t = new Thread(new ThreadStart(AutoGen));
             gbAutoGen.Enabled = false;
             t.Start();
@@ -995,8 +994,7 @@ namespace Insanity
         private void btnChange_Click(object sender, EventArgs e)
         {
             // If an entry already exists at the picker's time, that entry is edited. Otherwise the
-            // selected entry is retimed. Changing Text here does not update Name, so the key stays
-            // the old time.
+            // selected entry is retimed, and its key follows the new time.
             int i = lvTimes.Items.IndexOfKey(dtp0.Value.ToString("HH:mm:ss"));
             if (i == -1)
             {
@@ -1010,6 +1008,7 @@ namespace Insanity
                 lvi.SubItems[1].Text = nudLVL.Value.ToString();
                 lvi.SubItems[2].Text = cbFTP.Checked ? "1" : "0";
                 lvi.SubItems[3].Text = cbFS.Checked ? "1" : "0";
+                lvi.Name = lvi.Text;
             SortLB();
         }
 
@@ -1022,6 +1021,12 @@ namespace Insanity
 
         private void AutoGen()
         {
+            // The list and the pickers belong to the UI thread, so the work is marshalled there.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new VoidCallback(AutoGen));
+                return;
+            }
             try
             {
                 lvTimes.BeginUpdate();
@@ -1040,9 +1045,12 @@ namespace Insanity
                 else
                 {
                     // The time of day shown in the picker is used as the step length. For example,
-                    // 01:00:00 means one hour. A zero step would never advance the loop.
+                    // 01:00:00 means one hour.
                     ts = TimeSpan.Parse(dtpTimespan.Value.ToLongTimeString());
                 }
+                // A step that is not positive would never advance the loop.
+                if (ts <= TimeSpan.Zero)
+                    return;
 
                 if (cbClearOldPeriods.Checked)
                     lvTimes.Items.Clear();
@@ -1074,14 +1082,13 @@ namespace Insanity
                         lvi.SubItems[3].Text = cbAutoGenFS.Checked ? "1" : "0";
                     }
                 }
-
-                gbAutoGen.Enabled = true;
             }
             catch
             {
             }
             finally
             {
+                gbAutoGen.Enabled = true;
                 lvTimes.EndUpdate();
                 SortLB();
             }
@@ -1233,6 +1240,16 @@ namespace Insanity
                 }
             }
 
+            // The limits and the growth are numbers; nothing is written until all of them are.
+            long lLimit;
+            int iInc;
+            for (int n = 0; n < 6; n++)
+                if (dgvLimits[1, n].Value == null || !long.TryParse(dgvLimits[1, n].Value.ToString(), out lLimit) || !int.TryParse(txtInc.Text, out iInc))
+                {
+                    MessageBox.Show(this, "Ограниченията и увеличението трябва да са цели числа!", "Грешка", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+                    return;
+                }
+
             if (MessageBox.Show(this, "Желаете ли да запишете конфигурацията?", "Въпрос", MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No)
                 return;
@@ -1248,8 +1265,7 @@ namespace Insanity
                 Reg.SetValue("Alias", txtAlias.Text, RegistryValueKind.String);
 
                 // The megabyte figure from the grid is multiplied back to bytes and stored as a
-                // QWord. A cell that is empty or not a number makes long.Parse throw, so nothing
-                // from this point on is written.
+                // QWord. The cells were checked to be numbers before anything was written.
                 Reg.SetValue("AvailableSpace", long.Parse(dgvLimits[1, 0].Value.ToString()) * 1048576, RegistryValueKind.QWord);
                 Reg.SetValue("N_AvailableSpace0", long.Parse(dgvLimits[1, 1].Value.ToString()) * 1048576, RegistryValueKind.QWord);
                 Reg.SetValue("N_AvailableSpace1", long.Parse(dgvLimits[1, 2].Value.ToString()) * 1048576, RegistryValueKind.QWord);
@@ -1257,8 +1273,6 @@ namespace Insanity
                 Reg.SetValue("N_AvailableSpace3", long.Parse(dgvLimits[1, 4].Value.ToString()) * 1048576, RegistryValueKind.QWord);
                 Reg.SetValue("N_AvailableSpace4", long.Parse(dgvLimits[1, 5].Value.ToString()) * 1048576, RegistryValueKind.QWord);
 
-                // Non-numeric growth text throws here, after earlier values have already been
-                // written to the key.
                 Reg.SetValue("ExpectedIncrease", int.Parse(txtInc.Text), RegistryValueKind.DWord);
                 Reg.SetValue("ExpectedIncreaseType", cb1.Text, RegistryValueKind.String);
                 // ConfigVer marks the layout of the values written here as version 1.

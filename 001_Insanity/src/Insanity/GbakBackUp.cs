@@ -312,7 +312,7 @@ namespace Insanity
 				// e.g. "db.zip" gives "db.fbk". The log becomes "db.log" the same way.
 				tmp=FINFO.Name.Replace(FINFO.Extension,".fbk");
 				string tmplog=FINFO.Name.Replace(FINFO.Extension,".log");
-				this.Text="Създавам "+this.txtBackUpName.Text+" от "+DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss");
+				Invoke((MethodInvoker)delegate{this.Text="Създавам "+this.txtBackUpName.Text+" от "+DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss");});
 				#region Backup File Info
 				BackupFileInfo=new FileInfo(txtBackUpName.Text); 
 				#endregion
@@ -348,7 +348,11 @@ namespace Insanity
 				if(cbRamBasedBackup.Checked)
 				{
 					#region LZMA Based Backup
-					FbTools.CreateCompressedGbakBackup(this.txtFBUser.Text,this.txtFBPass.Text,this.txtFBHost.Text,this.cbFbPath.Text,this.txtGbak.Text,this.txtBackUpName.Text,this.cbGC.Checked,this.cbTransportable.Checked,this.cbExtToInt.Checked,this.cbIgnoreChecksum.Checked,this.cbIgnoreLimbo.Checked,this.cbMetadata.Checked,this.cbCompression.Checked,(int)this.nudLZMA_D.Value,(int)this.nudLZMA_PB.Value,(int)this.nudLZMA_LCB.Value,(int)this.nudLZMA_LPB.Value,(int)this.nudLZMA_CM.Value,(int)this.nudLZMA_FB.Value,this.dudLZMA_MF.Text,this.LZMAP);
+					if(!FbTools.CreateCompressedGbakBackup(this.txtFBUser.Text,this.txtFBPass.Text,this.txtFBHost.Text,this.cbFbPath.Text,this.txtGbak.Text,this.txtBackUpName.Text,this.cbGC.Checked,this.cbTransportable.Checked,this.cbExtToInt.Checked,this.cbIgnoreChecksum.Checked,this.cbIgnoreLimbo.Checked,this.cbMetadata.Checked,this.cbCompression.Checked,(int)this.nudLZMA_D.Value,(int)this.nudLZMA_PB.Value,(int)this.nudLZMA_LCB.Value,(int)this.nudLZMA_LPB.Value,(int)this.nudLZMA_CM.Value,(int)this.nudLZMA_FB.Value,this.dudLZMA_MF.Text,this.LZMAP))
+					{
+						Invoke((MethodInvoker)delegate{MessageBox.Show(this,"Възникна грешка при създаването на архивът с gbak.exe","Грешка",MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1);});
+						return;
+					}
 					#endregion
 				}
 				else
@@ -358,8 +362,9 @@ namespace Insanity
 					// the temp .fbk that the archive step below reads.
 					if(!FbTools.CreateGbakBackup(this.txtFBUser.Text,this.txtFBPass.Text,this.txtFBHost.Text,this.cbFbPath.Text,this.txtGbak.Text,this.rbNC.Checked?this.txtBackUpName.Text:this.txtTempDir.Text+tmp,this.cbGC.Checked,this.cbTransportable.Checked,this.cbExtToInt.Checked,this.cbIgnoreChecksum.Checked,this.cbIgnoreLimbo.Checked,this.cbMetadata.Checked,this.cbCompression.Checked,false))
 					{
-						MessageBox.Show(this,"Възникна грешка при създаването на архивът с gbak.exe","Грешка",MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1);
-						this.Close();
+						Invoke((MethodInvoker)delegate{MessageBox.Show(this,"Възникна грешка при създаването на архивът с gbak.exe","Грешка",MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1);});
+						// The dialog closes through the DialogResult set in finally.
+						return;
 					}
 					#endregion
 					#region Archive
@@ -422,17 +427,17 @@ namespace Insanity
 
 				}
 				#endregion
-				MessageBox.Show(this,"Архивирането завършено в "+DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"),"Инфо",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				Invoke((MethodInvoker)delegate{MessageBox.Show(this,"Архивирането завършено в "+DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"),"Инфо",MessageBoxButtons.OK,MessageBoxIcon.Information);});
 				#region guarded
 			}//guard
 			catch(Exception E)
 			{
-				MessageBox.Show(this,E.ToString(),"Необработена грешка",MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1);
+				Invoke((MethodInvoker)delegate{MessageBox.Show(this,E.ToString(),"Необработена грешка",MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1);});
 			}
 			finally
 			{
 				// The dialog is always closed with OK, whether the run succeeded, failed or threw.
-				DialogResult=DialogResult.OK;
+				Invoke((MethodInvoker)delegate{DialogResult=DialogResult.OK;});
 			}
 			#endregion
 		}//CreateBackUp
@@ -485,6 +490,7 @@ namespace Insanity
 			this.txtBackUpName.Text=this.txtBackUpName.Text.Replace(".zip",".lzma");
 			this.txtBackUpName.Text=this.txtBackUpName.Text.Replace(".fbk",".lzma");
 			this.cbRamBasedBackup.Enabled=this.rbLZMA.Checked;
+			this.cbRamBasedBackup.Checked&=this.rbLZMA.Checked;
 		}//rbLZMA_CheckedChanged
 
 		/// <summary>

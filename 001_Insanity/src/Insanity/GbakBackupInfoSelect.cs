@@ -67,23 +67,23 @@ namespace Insanity
         private void GbakBackupInfoSelect_Load(object sender, EventArgs e)
         {
             ClearDgvSchedules();            
-            using (RegistryKey MyReg = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity\schedules", true))
+            using (RegistryKey MyReg = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity\schedules", false))
             {
-                // With no subkeys the grid stays empty and the dialog can only be cancelled or
-                // confirmed without a row.
-                String[] sSubKeyNames = MyReg.GetSubKeyNames();
+                // With no schedules key or no subkeys the grid stays empty and the dialog can only
+                // be cancelled or confirmed without a row.
+                String[] sSubKeyNames = MyReg == null ? new String[0] : MyReg.GetSubKeyNames();
                 // Rows.Add copies the values into new cells, so one array is refilled for every
                 // row.
                 String[] pars = new string[4];
                 foreach(String SubKeyName in sSubKeyNames)
                 {
-                    RegistryKey ChildKey = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity\schedules\"+SubKeyName, true);
+                    RegistryKey ChildKey = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity\schedules\"+SubKeyName, false);
                     try
                     {
                         // A value stored as a non-string type makes the cast throw. The finally
                         // block still disposes the child key.
                         pars[0] = (String)ChildKey.GetValue("FbHost", @"127.0.0.1/3050");
-                        pars[1] = (String)ChildKey.GetValue("FbUser", @"aton.fdb");
+                        pars[1] = (String)ChildKey.GetValue("FbUser", @"SYSDBA");
                         pars[2] = (String)ChildKey.GetValue("FbPass", @"aton");
                         pars[3] = (String)ChildKey.GetValue("FbPath", @"aton.fdb");
                         AddRowToDgvSchedules(@"software\callaren\Insanity\schedules\" + SubKeyName, pars);

@@ -38,19 +38,20 @@ namespace Insanity
 			// zero-size entries.
 			long tmp1 = 0, tmp2 = 0;
 
-			if(Regex.IsMatch(size1,@"([0123456789.]+) (\S+)")) 
+			// The number is written in the current culture, so "1.5 KB" or "1,5 KB".
+			if(Regex.IsMatch(size1,@"([0123456789.,]+) (\S+)")) 
 			{
-				Match m = Regex.Match(size1,@"([0123456789.]+) (\S+)");
+				Match m = Regex.Match(size1,@"([0123456789.,]+) (\S+)");
 				
 				// Example: "1.5 KB" gives 1.5 * 1024 = 1536; the cast drops any fraction of a
 				// byte.
-				tmp1 = (long)(double.Parse(m.Groups[1].Value) * Koeficient(m.Groups[2].Value));
+				tmp1 = (long)(double.Parse(m.Groups[1].Value, System.Threading.Thread.CurrentThread.CurrentCulture) * Koeficient(m.Groups[2].Value));
 			}
-			if(Regex.IsMatch(size2,@"([0123456789.]+) (\S+)")) 
+			if(Regex.IsMatch(size2,@"([0123456789.,]+) (\S+)")) 
 			{
-				Match m = Regex.Match(size2,@"([0123456789.]+) (\S+)");
+				Match m = Regex.Match(size2,@"([0123456789.,]+) (\S+)");
 				
-				tmp2 = (long)(double.Parse(m.Groups[1].Value) * Koeficient(m.Groups[2].Value));
+				tmp2 = (long)(double.Parse(m.Groups[1].Value, System.Threading.Thread.CurrentThread.CurrentCulture) * Koeficient(m.Groups[2].Value));
 			}
 
 			if(tmp1 > tmp2)

@@ -871,7 +871,8 @@ namespace Insanity
 
         private void btnCreateBackUp_Click(object sender, EventArgs e)
         {
-            if (!Validate()) return;
+            // The path's check leaves its mark on the error provider.
+            if (!Validate() || ep1.GetError(cbFBNPath).Length > 0) return;
 
             if (String.IsNullOrEmpty(txtBackUpName.Text))
             {
@@ -914,8 +915,10 @@ namespace Insanity
         {
             try
             {
+                // Windows are driven from the dialog's own thread, not from this worker.
+                Invoke((MethodInvoker)delegate {
                 this.Enabled = false;
-                this.Text = "Създавам " + txtBackUpName.Text + " от " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss");
+                this.Text = "Създавам " + txtBackUpName.Text + " от " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"); });
                 FileInfo fi = new FileInfo(txtBackUpName.Text);
 
                 string FileName = txtBackUpName.Text;
@@ -935,7 +938,7 @@ namespace Insanity
                 BackupFileInfo = new FileInfo(txtBackUpName.Text);
                 TempFileInfo = rbNC.Checked ? null : new FileInfo(txtTempDir.Text + NFile);
 
-                tmrStatus.Start();
+                Invoke((MethodInvoker)tmrStatus.Start);
 
                 if (File.Exists(txtTempDir.Text + NFile))
                 {
@@ -954,14 +957,17 @@ namespace Insanity
 
                 Process newprocess = Process.Start(pInfo);
 
-                newprocess.WaitForExit();
-
+                // Both pipes are read while nbackup runs, so that neither fills up and stops it.
+                System.Threading.Tasks.Task<string> sErr = newprocess.StandardError.ReadToEndAsync();
                 string sMsg = newprocess.StandardOutput.ReadToEnd();
+
+                newprocess.WaitForExit();
 
                 if (sMsg.IndexOf("SQLCODE:-901") >= 0)
                 {
-                    MessageBox.Show(this, "Архивът не беше успешен! Вероятно е необходимо дефрагментиране за да се премине към ODS11.", "Грешка", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                    Close();
+                    Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Архивът не беше успешен! Вероятно е необходимо дефрагментиране за да се премине към ODS11.", "Грешка", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1); });
+                    // The dialog closes in finally.
+                    return;
                 }
 
                 if (rbZIP.Checked)
@@ -996,17 +1002,19 @@ namespace Insanity
                     sm.ShowDialog(); });
                 }
 
-                MessageBox.Show(this, "Архивирането завършено в " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"), "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                this.Enabled = true;
+                Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Архивирането завършено в " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"), "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                this.Enabled = true; });
             }
-            catch
+            catch (Exception ex)
             {
+                Invoke((MethodInvoker)delegate { MessageBox.Show(this, ex.Message, "Грешка", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1); });
             }
             finally
             {
                 // Mono does not close a disabled form.
+                Invoke((MethodInvoker)delegate {
                 this.Enabled = true;
-                this.Close();
+                this.Close(); });
             }
         }
 

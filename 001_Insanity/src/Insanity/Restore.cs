@@ -86,7 +86,7 @@ namespace Insanity
             if (Registry.LocalMachine.OpenSubKey("software\\callaren\\Insanity", false) == null)
                 Registry.LocalMachine.CreateSubKey("software\\callaren\\Insanity");
 
-            RegistryKey K = Registry.LocalMachine.OpenSubKey("software\\callaren\\Insanity", true);
+            RegistryKey K = Registry.LocalMachine.OpenSubKey("software\\callaren\\Insanity", false);
 
             // The stored password is encrypted and is decrypted with the same key used in
             // btnGiveMeList_Click.
@@ -142,11 +142,12 @@ namespace Insanity
                 }
 
 
-                lock (this)
+                // Windows are driven from the dialog's own thread, not from this worker.
+                Invoke((MethodInvoker)delegate
                 {
                     this.Text = "Разпъвам " + lblBackUp.Text;
                     this.Enabled = false;
-                }
+                });
 
                 FileInfo fiBackup = new FileInfo(lblBackUp.Text);
 
@@ -180,8 +181,8 @@ namespace Insanity
                         }
                     default:
                         {
-                            MessageBox.Show(this, "Невалидно разширение", "Невъзможна грешка", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                            break;
+                            Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Невалидно разширение", "Невъзможна грешка", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1); });
+                            return;
                         }
                   
                 }
@@ -242,11 +243,14 @@ namespace Insanity
                 // This blocks only the worker thread. The done message appears after gbak exits.
                 G.WaitForExit();
 
-                MessageBox.Show(this, "Разпъването приключи", "Готово", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                if (G.ExitCode != 0)
+                    Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Разпъването не беше успешно!", "Грешка", MessageBoxButtons.OK, MessageBoxIcon.Error); });
+                else
+                    Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Разпъването приключи", "Готово", MessageBoxButtons.OK, MessageBoxIcon.Asterisk); });
             }
             catch (Exception EX)
             {
-                MessageBox.Show(this, EX.ToString(), "Необработена грешка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Invoke((MethodInvoker)delegate { MessageBox.Show(this, EX.ToString(), "Необработена грешка", MessageBoxButtons.OK, MessageBoxIcon.Error); });
             }
             finally
             {
@@ -272,8 +276,11 @@ namespace Insanity
 
                 // Close runs in finally, so the dialog closes after both success and failure.
                 // Mono does not close a disabled form.
-                Enabled = true;
-                Close();
+                Invoke((MethodInvoker)delegate
+                {
+                    Enabled = true;
+                    Close();
+                });
             }
         }
 
@@ -290,11 +297,12 @@ namespace Insanity
                 {
                     StartTimer();
                 }
-                lock (this)
+                // Windows are driven from the dialog's own thread, not from this worker.
+                Invoke((MethodInvoker)delegate
                 {
                     this.Text = "Разпъвам " + lblBackUp.Text;
                     this.Enabled = false;
-                }
+                });
 
                 FileInfo fiBackup = new FileInfo(lblBackUp.Text);
 
@@ -321,8 +329,8 @@ namespace Insanity
                         }
                     default:
                         {
-                            MessageBox.Show(this, "Невалидно разширение", "Невъзможна грешка", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                            break;
+                            Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Невалидно разширение", "Невъзможна грешка", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1); });
+                            return;
                         }
 
                 }
@@ -388,11 +396,11 @@ namespace Insanity
               
 
                 
-                MessageBox.Show(this, "Разпъването приключи", "Готово", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Разпъването приключи", "Готово", MessageBoxButtons.OK, MessageBoxIcon.Asterisk); });
             }
             catch (Exception EX)
             {
-                MessageBox.Show(this, EX.ToString(), "Необработена грешка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Invoke((MethodInvoker)delegate { MessageBox.Show(this, EX.ToString(), "Необработена грешка", MessageBoxButtons.OK, MessageBoxIcon.Error); });
             }
             finally
             {
@@ -412,8 +420,11 @@ namespace Insanity
                 }
                 catch { }
 
-                Enabled = true;
-                Close();
+                Invoke((MethodInvoker)delegate
+                {
+                    Enabled = true;
+                    Close();
+                });
             }
         }
 

@@ -271,9 +271,7 @@ namespace Insanity
             ofd.OverwritePrompt = true;
             if (ofd.ShowDialog() == DialogResult.Cancel) return;
             cbFBNPath.Text = ofd.FileName;
-            // The save dialog has already asked to overwrite, so any existing database at the
-            // chosen path is removed right away.
-            if (File.Exists(cbFBNPath.Text)) File.Delete(cbFBNPath.Text);
+            // An existing database at the chosen path is removed only when the restore starts.
         }
         void btnRestore_Click(object sender, EventArgs e)
         {
@@ -301,70 +299,87 @@ namespace Insanity
         }
         void CreateBackUp()
         {
-            FileInfo[] fis = {
-                    new FileInfo(txtNBKlvl0.Text),
-                    new FileInfo(txtNBKlvl1.Text),
-                    new FileInfo(txtNBKlvl2.Text),
-                    new FileInfo(txtNBKlvl3.Text),
-                    new FileInfo(txtNBKlvl4.Text)
-            };
-            // -R takes the target database followed by the backup files. The file arguments are
-            // appended in level order by the loop below.
-            string sparams = "-U " + QuoteArg(txtFBNUser.Text) +  " -P " + QuoteArg(txtFBNPass.Text) + " -R \"" + cbFBNPath.Text  + "\" ";
-            ZipHelper zh = new ZipHelper();
-            StartTimer();
-            // The loop stops at the first file that does not exist. An "n/a" entry is not a real
-            // file, so the chain ends there and any level after a gap is ignored. Order 0..N is
-            // the order in which the files are appended to the restore command.
-            for (int i = 0; i < 5 && fis[i].Exists; i++){
-                // This is set only for .zip parts. The timer reads the extracted .nbk size from it
-                // while the extraction runs.
-                fiTempFile = null;
-                // Resetting the progress makes OutBytes zero, so the size display for a .zip part
-                // falls back to watching the temp file on disk.
-                LZMAP.SetProgress(0, 0);
-                switch (fis[i].Extension){
-                    case ".zip":
-                        fiTempFile = new FileInfo(txtTempDir.Text + fis[i].Name.Replace(@".zip", @".nbk"));
-                        // The whole archive is unpacked into the temp folder. The command line
-                        // assumes it contains an entry named like the archive but with .nbk.
-                        zh.ExtractFilesFromZip(fis[i].FullName, txtTempDir.Text, "");
-                        sparams += " \"" + txtTempDir.Text + fis[i].Name.Replace(@".zip", @".nbk") + "\"";
-                        break;
-                    case ".lzma":
-                        FileCompression.DecompressFile(fis[i].FullName, txtTempDir.Text + fis[i].Name.Replace(@".lzma", @".nbk"), LZMAP);
-                        sparams += " \"" + txtTempDir.Text + fis[i].Name.Replace(@".lzma", @".nbk") + "\"";
-                        break;
-                    case @".nbk":
-                        sparams += " \"" + fis[i].FullName + "\"";
-                        break;
-                    default:
-                        MessageBox.Show(this, @"Невалидно разширение", @"Невъзможна грешка", MessageBoxButtons.OK,  MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                        break;
+            try
+            {
+                FileInfo[] fis = {
+                        new FileInfo(txtNBKlvl0.Text),
+                        new FileInfo(txtNBKlvl1.Text),
+                        new FileInfo(txtNBKlvl2.Text),
+                        new FileInfo(txtNBKlvl3.Text),
+                        new FileInfo(txtNBKlvl4.Text)
+                };
+                // -R takes the target database followed by the backup files. The file arguments are
+                // appended in level order by the loop below.
+                string sparams = "-U " + QuoteArg(txtFBNUser.Text) +  " -P " + QuoteArg(txtFBNPass.Text) + " -R \"" + cbFBNPath.Text  + "\" ";
+                ZipHelper zh = new ZipHelper();
+                // Only what the loop unpacks into the temp folder is deleted afterwards.
+                bool[] unpacked = new bool[5];
+                StartTimer();
+                // The loop stops at the first file that does not exist. An "n/a" entry is not a real
+                // file, so the chain ends there and any level after a gap is ignored. Order 0..N is
+                // the order in which the files are appended to the restore command.
+                for (int i = 0; i < 5 && fis[i].Exists; i++){
+                    // This is set only for .zip parts. The timer reads the extracted .nbk size from it
+                    // while the extraction runs.
+                    fiTempFile = null;
+                    // Resetting the progress makes OutBytes zero, so the size display for a .zip part
+                    // falls back to watching the temp file on disk.
+                    LZMAP.SetProgress(0, 0);
+                    switch (fis[i].Extension){
+                        case ".zip":
+                            fiTempFile = new FileInfo(txtTempDir.Text + fis[i].Name.Replace(@".zip", @".nbk"));
+                            // The whole archive is unpacked into the temp folder. The command line
+                            // assumes it contains an entry named like the archive but with .nbk.
+                            zh.ExtractFilesFromZip(fis[i].FullName, txtTempDir.Text, "");
+                            sparams += " \"" + txtTempDir.Text + fis[i].Name.Replace(@".zip", @".nbk") + "\"";
+                            unpacked[i] = true;
+                            break;
+                        case ".lzma":
+                            FileCompression.DecompressFile(fis[i].FullName, txtTempDir.Text + fis[i].Name.Replace(@".lzma", @".nbk"), LZMAP);
+                            sparams += " \"" + txtTempDir.Text + fis[i].Name.Replace(@".lzma", @".nbk") + "\"";
+                            unpacked[i] = true;
+                            break;
+                        case @".nbk":
+                            sparams += " \"" + fis[i].FullName + "\"";
+                            break;
+                        default:
+                            Invoke((MethodInvoker)delegate { MessageBox.Show(this, @"Невалидно разширение", @"Невъзможна грешка", MessageBoxButtons.OK,  MessageBoxIcon.Error, MessageBoxDefaultButton.Button1); });
+                            break;
+                    }
+                    // This entry now points at the .nbk in the temp folder, for example "a.lzma"
+                    // becomes "<temp>\a.nbk", so the cleanup below deletes what was unpacked. An
+                    // .nbk picked directly is not unpacked, so it is never deleted.
+                    fis[i] = new FileInfo(txtTempDir.Text + fis[i].Name.Replace(fis[i].Extension, ".nbk"));
                 }
-                // This entry now points at the .nbk in the temp folder, for example "a.lzma"
-                // becomes "<temp>\a.nbk", so the cleanup below deletes what was unpacked. For an
-                // .nbk picked directly, the path only matches if a file with that name exists in
-                // the temp folder.
-                fis[i] = new FileInfo(txtTempDir.Text + fis[i].Name.Replace(fis[i].Extension, ".nbk"));
+                StopTimer();
+                ProcessStartInfo psiNB = new ProcessStartInfo(txtNbackup.Text, sparams);
+                psiNB.UseShellExecute = false;
+                psiNB.WindowStyle = ProcessWindowStyle.Hidden;
+                psiNB.CreateNoWindow = true;
+                psiNB.ErrorDialog = false;
+                psiNB.RedirectStandardOutput = true;
+                Process prsNB = Process.Start(psiNB);
+                // The output is read while nbackup runs, so that a full pipe cannot stop it.
+                string outnb = prsNB.StandardOutput.ReadToEnd();
+                prsNB.WaitForExit();
+                // Only the extracted copies are removed, after nbackup has exited and its output has
+                // been read.
+                for (int i = 0; i < 5; i++) if (unpacked[i] && fis[i].Exists) fis[i].Delete();
+                Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Разархивирането завърши в " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + "\nИзход от nbackup.exe : \n" + outnb, "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Information); });
             }
-            StopTimer();
-            ProcessStartInfo psiNB = new ProcessStartInfo(txtNbackup.Text, sparams);
-            psiNB.UseShellExecute = false;
-            psiNB.WindowStyle = ProcessWindowStyle.Hidden;
-            psiNB.CreateNoWindow = true;
-            psiNB.ErrorDialog = false;
-            psiNB.RedirectStandardOutput = true;
-            Process prsNB = Process.Start(psiNB);
-            prsNB.WaitForExit();
-            string outnb = prsNB.StandardOutput.ReadToEnd();
-            // Only the extracted copies are removed, after nbackup has exited and its output has
-            // been read.
-            for (int i = 0; i < 5; i++) if (fis[i].Exists) fis[i].Delete();
-            MessageBox.Show(this, "Разархивирането завърши в " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss") + "\nИзход от nbackup.exe : \n" + outnb, "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Information);
-            // Mono does not close a disabled form.
-            this.Enabled = true;
-            this.Close();
+            catch (Exception ex)
+            {
+                Invoke((MethodInvoker)delegate { MessageBox.Show(this, ex.ToString(), "Необработена грешка", MessageBoxButtons.OK, MessageBoxIcon.Error); });
+            }
+            finally
+            {
+                // Mono does not close a disabled form.
+                Invoke((MethodInvoker)delegate
+                {
+                    this.Enabled = true;
+                    this.Close();
+                });
+            }
         }
 
         void btnOFDlvl0_Click(object sender, EventArgs e)

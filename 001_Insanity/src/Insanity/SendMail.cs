@@ -60,6 +60,8 @@ namespace Insanity
 		private System.Windows.Forms.NumericUpDown nudLZMA_CM;
 		private System.Windows.Forms.Label label19;
 		private System.Windows.Forms.ProgressBar pb1;
+		// The message being sent, disposed once its send completes.
+		private MailMessage emailMessage;
 		private CheckBox cbSSL;
 
         /// <summary>
@@ -714,13 +716,6 @@ namespace Insanity
             smtpC.EnableSsl = this.cbSSL.Checked;
             smtpC.SendCompleted += new SendCompletedEventHandler(smtpC_SendCompleted);
 
-            MailMessage emailMessage = new MailMessage(
-                                txtFrom.Text, 
-                                txtTo.Text,
-                                "Insanity sends you a backup",
-                                ""
-                                );
-
             // The form stays disabled until SendCompleted closes it, or until an exception below
             // re-enables it. This blocks a second send while one is in flight.
             this.Enabled = false;
@@ -731,13 +726,20 @@ namespace Insanity
             string tempfile = "";
             try
             {
+                // An empty or malformed address is reported by the catch below.
+                emailMessage = new MailMessage(
+                                txtFrom.Text, 
+                                txtTo.Text,
+                                "Insanity sends you a backup",
+                                ""
+                                );
                 if (rbNC.Checked)
                 {
                     emailMessage.Attachments.Add(new Attachment(lblFile.Text));
                     // UserState carries the FileInfo that SendCompleted uses to build its delete
-                    // pattern. With no recompression that is the original file, so files matching
-                    // its base name in TempDir are deleted after sending.
-                    smtpC.SendAsync(emailMessage, fi);
+                    // pattern. With no recompression nothing was put in TempDir, so there is none
+                    // and nothing is deleted after sending.
+                    smtpC.SendAsync(emailMessage, null);
                     this.pb1.Visible = true;
                 }
                 else
@@ -821,6 +823,8 @@ namespace Insanity
             try
             {
                 FileInfo tempfi = (FileInfo)e.UserState;
+                // The sent message lets go of its attachment before the temp files are deleted.
+                emailMessage.Dispose();
                 pb1.Visible = false;
                 if (e.Error != null)
                 {
@@ -831,11 +835,12 @@ namespace Insanity
                     MessageBox.Show(this, "Изпращането беше успешно!", "Успех!", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 //Delete temp files
-                foreach (string f in Directory.GetFiles(this.txtTempDir.Text, tempfi.Name.Replace(tempfi.Extension, ".*")))
-                {
-                    try { File.Delete(f); }
-                    catch { }
-                }
+                if (tempfi != null)
+                    foreach (string f in Directory.GetFiles(this.txtTempDir.Text, tempfi.Name.Replace(tempfi.Extension, ".*")))
+                    {
+                        try { File.Delete(f); }
+                        catch { }
+                    }
             }
             catch
             { }
@@ -880,9 +885,10 @@ namespace Insanity
 				txtPass.PasswordChar = '\0';
 				txtTempDir.ReadOnly = false;
 			}
-			// Opening the key with write access under LocalMachine can fail without sufficient
-			// rights. If the key is missing, OpenSubKey returns null and the next line throws.
-			RegistryKey InsanityKey = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity", true);
+			// The key is only read. Without it the dialog keeps its own defaults.
+			RegistryKey InsanityKey = Registry.LocalMachine.OpenSubKey(@"software\callaren\Insanity", false);
+			if (InsanityKey == null)
+				return;
 			// TempDir has no default, so the text box is left empty when the value is absent.
 			this.txtTempDir.Text = (string)InsanityKey.GetValue("TempDir");
 			txtFrom.Text = (string)InsanityKey.GetValue("SendMailFrom", "backup@mailhost.example");

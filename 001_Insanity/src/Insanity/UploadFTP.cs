@@ -121,9 +121,10 @@ namespace Insanity
                 txtTempDir.ReadOnly = false;
             }
 
-            // The key is opened for writing, and a missing key makes key null, so the reads that
-            // follow throw.
-            RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("software\\callaren\\Insanity", true);
+            // The key is only read. Without it the dialog keeps its own defaults.
+            RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("software\\callaren\\Insanity", false);
+            if (key == null)
+                return;
             txtTempDir.Text = (string)key.GetValue("TempDir");
             txtFTP_MirrorPath.Text = (string)key.GetValue("FTP_Path", "");
             txtFTP_MirrorUser.Text = (string)key.GetValue("FTP_User", "");
@@ -189,7 +190,6 @@ namespace Insanity
                     else
                     {
                         NewFileName = txtTempDir.Text + FI.Name.Replace(FI.Extension, ".lzma");
-                        MessageBox.Show(FI2.FullName, NewFileName);
                         lannoLio.FileCompression.CompressFile(FI2.FullName, NewFileName, (int)nudLZMA_D.Value, (int)nudLZMA_PB.Value, (int)nudLZMA_LCB.Value, (int)nudLZMA_LPB.Value, (int)nudLZMA_CM.Value, (int)nudLZMA_FB.Value, dudLZMA_MF.Text, null);
                     }
                     // The intermediate file goes once the recompressed copy exists; NewFileName is
@@ -208,14 +208,16 @@ namespace Insanity
             }
             finally
             {
-                // Deletes every file in the temp folder whose name matches the source archive's
-                // base name with any extension, so the extracted or decompressed file and the
-                // recompressed archive are both removed, and a same-named unrelated file there
-                // would be too. Each delete swallows its own error so one locked file does not
-                // stop the rest.
-                foreach (string tmpFile in Directory.GetFiles(txtTempDir.Text, FI.Name.Replace(FI.Extension, ".*")))
-                    try { File.Delete(tmpFile); }
-                    catch { }
+                // After a recompression, deletes every file in the temp folder whose name matches
+                // the source archive's base name with any extension, so the extracted or
+                // decompressed file and the recompressed archive are both removed, and a
+                // same-named unrelated file there would be too, but never the user's own file.
+                // Each delete swallows its own error so one locked file does not stop the rest.
+                if (!rbNC.Checked)
+                    foreach (string tmpFile in Directory.GetFiles(txtTempDir.Text, FI.Name.Replace(FI.Extension, ".*")))
+                        if (Path.GetFullPath(tmpFile) != FI.FullName)
+                            try { File.Delete(tmpFile); }
+                            catch { }
                 this.Enabled = true;
                 this.Close();
             }
