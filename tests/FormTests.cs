@@ -188,7 +188,7 @@ public class FormTests
             // The button's run with no count generates nothing and gives the group back.
             Find<RadioButton>(F, "rbTimecounts").Checked = true;
             Find<TextBox>(F, "txtTimecounts").Text = "";
-            Find<Button>(F, "btnAutoGen").PerformClick();
+            TestEnv.Call(F, "btnAutoGen_Click", null, EventArgs.Empty);
             TestEnv.WaitFor(() => Find<GroupBox>(F, "gbAutoGen").Enabled, 10);
             Assert.True(Find<GroupBox>(F, "gbAutoGen").Enabled);
             Assert.Equal(3, Times(F).Length);
