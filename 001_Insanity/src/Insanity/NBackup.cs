@@ -916,9 +916,11 @@ namespace Insanity
             try
             {
                 // Windows are driven from the dialog's own thread, not from this worker.
-                Invoke((MethodInvoker)delegate {
-                this.Enabled = false;
-                this.Text = "Създавам " + txtBackUpName.Text + " от " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"); });
+                Invoke((MethodInvoker)delegate
+                {
+                    this.Enabled = false;
+                    this.Text = "Създавам " + txtBackUpName.Text + " от " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss");
+                });
                 FileInfo fi = new FileInfo(txtBackUpName.Text);
 
                 string FileName = txtBackUpName.Text;
@@ -1002,8 +1004,11 @@ namespace Insanity
                     sm.ShowDialog(); });
                 }
 
-                Invoke((MethodInvoker)delegate { MessageBox.Show(this, "Архивирането завършено в " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"), "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                this.Enabled = true; });
+                Invoke((MethodInvoker)delegate
+                {
+                    MessageBox.Show(this, "Архивирането завършено в " + DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"), "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    this.Enabled = true;
+                });
             }
             catch (Exception ex)
             {
@@ -1012,9 +1017,11 @@ namespace Insanity
             finally
             {
                 // Mono does not close a disabled form.
-                Invoke((MethodInvoker)delegate {
-                this.Enabled = true;
-                this.Close(); });
+                Invoke((MethodInvoker)delegate
+                {
+                    this.Enabled = true;
+                    this.Close();
+                });
             }
         }
 
