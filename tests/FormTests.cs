@@ -346,6 +346,20 @@ public class FormTests
         }
         Assert.True(Files.All(File.Exists));
 
+        // A level 1 whose only level 0 was made after it has no base: the dialog warns.
+        Directory.CreateDirectory(Dir + "late/lvl0");
+        Directory.CreateDirectory(Dir + "late/lvl1");
+        File.Copy(Files[1], Dir + "late/lvl1/db-Lvl-1-9-1.lzma");
+        File.SetLastWriteTime(Dir + "late/lvl1/db-Lvl-1-9-1.lzma", DateTime.Now.AddHours(-2));
+        File.Copy(Files[0], Dir + "late/lvl0/db-Lvl-0-9.zip");
+        using (DialogAnswerer Answers = new DialogAnswerer("Yes"))
+        using (RestoreNBackup F = new RestoreNBackup(Dir + "late/lvl1/db-Lvl-1-9-1.lzma"))
+        {
+            F.Show();
+            Assert.Equal("n/a", Find<TextBox>(F, "txtNBKlvl0").Text);
+            Assert.Equal(new[] { "Проблем" }, Answers.Captions);
+        }
+
         // A level typed by hand whose lower level is left unpicked is an error that the dialog shows.
         File.Copy(Files[1], Dir + "man1.lzma");
         using (DialogAnswerer Answers = new DialogAnswerer("OK"))

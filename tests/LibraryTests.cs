@@ -63,7 +63,7 @@ public class LibraryTests
         File.WriteAllBytes(Dir + "lvl0/db-Lvl-0-2.zip", new byte[10]);
         File.SetLastWriteTime(Dir + "lvl1/db-Lvl-1-1-1.zip", DateTime.Now.AddHours(-2));
         // The only level 0 was made after the level 1 file: it is not its base.
-        Assert.Equal("", FileTools.GetPreviousFile(Dir + "lvl0", Dir + "lvl1/db-Lvl-1-1-1.zip"));
+        Assert.Equal("n/a", FileTools.GetPreviousFile(Dir + "lvl0", Dir + "lvl1/db-Lvl-1-1-1.zip"));
 
         System.Threading.Tasks.Task<string> Hash = System.Threading.Tasks.Task.Run(() => Hashes.MD5_File(Dir + "gone.zip"));
         Assert.ThrowsAny<Exception>(() => Hash.Wait(10000));

@@ -224,11 +224,12 @@ namespace lannoLio
             }
           }
         }
-        return PreviousFi.FullName ?? "";
+        // "n/a" is what RestoreNBackup shows for a level that has no file.
+        return PreviousFi == null ? "n/a" : PreviousFi.FullName;
       }
       catch
       {
-        return "";
+        return "n/a";
       }
     }
   }

@@ -187,12 +187,12 @@ namespace Insanity
                         if (!txtNBKlvl0.Text.Equals("n/a")) fi0 = new FileInfo(txtNBKlvl0.Text);
                     }
                     // Each level must be strictly newer than the one below it by creation time,
-                    // which is the order in which the backups were taken. Only adjacent levels
-                    // that were both found are compared.
-                    if (fi4 != null && fi4.CreationTime <= fi3.CreationTime ||
-                        fi3 != null && fi3.CreationTime <= fi2.CreationTime||
-                        fi2 != null && fi2.CreationTime <= fi1.CreationTime||
-                        fi1 != null && fi1.CreationTime <= fi0.CreationTime)
+                    // which is the order in which the backups were taken. A level whose lower
+                    // level was not found breaks the chronology too.
+                    if (fi4 != null && (fi3 == null || fi4.CreationTime <= fi3.CreationTime) ||
+                        fi3 != null && (fi2 == null || fi3.CreationTime <= fi2.CreationTime)||
+                        fi2 != null && (fi1 == null || fi2.CreationTime <= fi1.CreationTime)||
+                        fi1 != null && (fi0 == null || fi1.CreationTime <= fi0.CreationTime))
                     {
                         if (MessageBox.Show(this, "Не мога да възстановя хронологията на архивите! Желаете ли да продължите (вероятно NBackUp ще откаже да разпъне базата)?", "Проблем", MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.No) Close();
                     }
