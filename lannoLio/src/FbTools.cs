@@ -152,7 +152,7 @@ namespace lannoLio
         int read = 0;
         while(!PR.HasExited)
         {
-          read = PR.StandardOutput.BaseStream.Read(buff, 0, 4194304);
+          read = PR.StandardOutput.BaseStream.Read(buff, 0, buff.Length);
           if(read == 0)
           {
             Thread.Sleep(100);
@@ -160,7 +160,7 @@ namespace lannoLio
           }
           MS.Write(buff, 0, read);
         }
-        while((read = PR.StandardOutput.BaseStream.Read(buff, 0, 4194304)) > 0)
+        while((read = PR.StandardOutput.BaseStream.Read(buff, 0, buff.Length)) > 0)
           MS.Write(buff, 0, read);
         if(PR.ExitCode != 0)
         {

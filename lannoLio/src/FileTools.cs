@@ -207,20 +207,19 @@ namespace lannoLio
       {
         FileInfo CurrentFi = new FileInfo(CurrentFile);
         FileInfo PreviousFi = null;
-        string Tmp = CurrentFi.Name.Substring(0, CurrentFi.Name.IndexOf("Lvl"));
+        string BaseName = CurrentFi.Name.Substring(0, CurrentFi.Name.IndexOf("Lvl"));
 
-        foreach(string S in Directory.GetFiles(Dir, Tmp + "*.*", SearchOption.TopDirectoryOnly))
+        foreach(string S in Directory.GetFiles(Dir, BaseName + "*.*", SearchOption.TopDirectoryOnly))
         {
           if(Path.GetExtension(S).Equals(".info"))
             continue;
-          Tmp = S;
-          FileInfo Tmpfi = new FileInfo(Tmp);
-          if(PreviousFi == null || Tmpfi.CreationTime > PreviousFi.CreationTime)
+          FileInfo CandidateFi = new FileInfo(S);
+          if(PreviousFi == null || CandidateFi.CreationTime > PreviousFi.CreationTime)
           {
-            if(CurrentFi.CreationTime > Tmpfi.CreationTime)
+            if(CurrentFi.CreationTime > CandidateFi.CreationTime)
             {
-              if(Tmpfi.Extension.Equals(".zip") || Tmpfi.Extension.Equals(".lzma") || Tmpfi.Extension.Equals(".nbk"))
-                PreviousFi = Tmpfi;
+              if(CandidateFi.Extension.Equals(".zip") || CandidateFi.Extension.Equals(".lzma") || CandidateFi.Extension.Equals(".nbk"))
+                PreviousFi = CandidateFi;
             }
           }
         }

@@ -5,7 +5,7 @@ namespace lannoLio
 {
   public static class Formats
   {
-    private enum ME
+    private enum SizeUnit
     {
       B,
       KB,
@@ -40,13 +40,13 @@ namespace lannoLio
 
     public static string AbsSize(double Bytes)
     {
-      int me = 0;
+      int unit = 0;
       while(Bytes > 1024)
       {
-        me++;
+        unit++;
         Bytes/=1024;
       }
-      return Math.Round(Bytes, 2).ToString(Thread.CurrentThread.CurrentCulture) + " " + Enum.GetName(typeof(ME), me);
+      return Math.Round(Bytes, 2).ToString(Thread.CurrentThread.CurrentCulture) + " " + Enum.GetName(typeof(SizeUnit), unit);
     }
 
     public static string TimeSpanToString(TimeSpan TS)

@@ -237,7 +237,7 @@ namespace lannoLio
                             return sAlias;
                         }
                     }
-                    public DateTime TimeStared
+                    public DateTime TimeStarted
                     {
                         get
                         {
@@ -388,7 +388,7 @@ namespace lannoLio
                     finally
                     {
                         reg.Close();
-                        dtLastStaticConfg = DateTime.Now;
+                        dtLastStaticConfig = DateTime.Now;
                         semStaticSettingChanges.Release();
                     }
                     return true;
@@ -560,7 +560,7 @@ namespace lannoLio
                 private DateTime dtTimeStarted;
                 private DateTime dtLastConfig;
                 private DateTime dtLastStatusChange;
-                private static DateTime dtLastStaticConfg;
+                private static DateTime dtLastStaticConfig;
                 private bool bRunning = false;
                 private bool bLocalDatabase;
                 private int iNextBackUpID = 0;
@@ -737,7 +737,7 @@ namespace lannoLio
                             // A missing value gives Int64.MinValue, so the first backup of each
                             // level always counts as correct. The value is a QWord, so the cast to
                             // long holds only if the value was written by this method.
-                            OldFileSize = (long)reg.GetValue( "FileSize" + lvl, (long)Int64.MinValue );
+                            OldFileSize = (long)reg.GetValue( "FileSize" + lvl, Int64.MinValue );
                             reg.SetValue( "FileSize" + lvl, NewFileSize, RegistryValueKind.QWord );
                             // A new backup at one level resets the stored sizes of all deeper
                             // levels to 0. Their next size is then compared against nothing and
