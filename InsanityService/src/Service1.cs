@@ -226,7 +226,7 @@ namespace InsanityService
         Thread thrdMain;
         Thread thrdFTPWatchDog;
 
-        void RldCfg()
+        void ReloadConfig()
         {
             ConfigReloadSemaphore.WaitOne();
             bool bFtpUploadsHeld = false;
@@ -395,7 +395,7 @@ namespace InsanityService
             {
                 return;
             }
-            smtpcErrLog.SendAsync("insanity@dalvodor.net", MailForErrorLogging, "Unhandled exception", Line, (object)Line);
+            smtpcErrLog.SendAsync("insanity@dalvodor.net", MailForErrorLogging, "Unhandled exception", Line, Line);
         }
     }
 }
