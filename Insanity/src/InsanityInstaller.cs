@@ -20,8 +20,8 @@ public class InsanityInstaller : Installer
     {
         // Every default path and tool below is resolved against the folder holding this assembly.
         CurrPath =Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-        this.Committed += new InstallEventHandler(MyInstaller_Committed);
-        this.Committing += new InstallEventHandler(MyInstaller_Committing);
+        this.Committed += new InstallEventHandler(InsanityInstaller_Committed);
+        this.Committing += new InstallEventHandler(InsanityInstaller_Committing);
         this.BeforeUninstall += new InstallEventHandler(InsanityInstaller_BeforeUninstall);
     }
     /// <summary>
@@ -62,20 +62,20 @@ public class InsanityInstaller : Installer
 
     void InsanityInstaller_BeforeUninstall(object sender, InstallEventArgs e)
     {
-        RemoveExistringService();
+        RemoveExistingService();
     }
 
-    void RemoveExistringService()
+    void RemoveExistingService()
     {
         try
         {
             // If no service has this name, reading Status throws and the InstallUtil removal below
             // is skipped.
-            ServiceController isSvcControll = new ServiceController("Isanity");
-            isSvcControll.Refresh();
-            if (isSvcControll.Status == ServiceControllerStatus.Running)
-                isSvcControll.Stop();
-            isSvcControll.Close();
+            ServiceController SvcController = new ServiceController("Isanity");
+            SvcController.Refresh();
+            if (SvcController.Status == ServiceControllerStatus.Running)
+                SvcController.Stop();
+            SvcController.Close();
             // Quotes keep the service path as one argument when the install folder contains
             // spaces.
             ProcessStartInfo RemovePsi = new ProcessStartInfo(CurrPath + @"\InstallUtil.exe","\"" + CurrPath + @"\InsanityService.exe"+"\"" + " -u");
@@ -86,7 +86,7 @@ public class InsanityInstaller : Installer
         catch{}
     }
 
-    private void MyInstaller_Committing(object sender, InstallEventArgs e)
+    private void InsanityInstaller_Committing(object sender, InstallEventArgs e)
     {
         
     }
@@ -94,10 +94,10 @@ public class InsanityInstaller : Installer
     /// Defaults are written first and any old registration is removed before InstallUtil registers
     /// the service again. Errors here are not caught.
     /// </summary>
-    private void MyInstaller_Committed(object sender, InstallEventArgs e)
+    private void InsanityInstaller_Committed(object sender, InstallEventArgs e)
     {
         InitialAutoConfig();
-        RemoveExistringService();
+        RemoveExistingService();
         ProcessStartInfo psi = new ProcessStartInfo(CurrPath + @"\InstallUtil.exe", "\"" + CurrPath + @"\InsanityService.exe" + "\"");
         psi.WindowStyle = ProcessWindowStyle.Hidden;
         Process proc = Process.Start(psi);
