@@ -390,7 +390,7 @@ namespace Insanity
 					{
 						// The input path is rebuilt from the archive name, e.g. "db.lzma" gives
 						// temp "db.fbk". It must match the name gbak wrote to at the step above.
-						FileCompression.CompressFile(txtTempDir.Text+"\\"+ZipedFileName.Replace(".lzma",".fbk"),zip,(int)this.nudLZMA_D.Value,(int)this.nudLZMA_PB.Value,(int)this.nudLZMA_LCB.Value,(int)this.nudLZMA_LPB.Value,(int)this.nudLZMA_CM.Value,(int)this.nudLZMA_FB.Value,(string)this.dudLZMA_MF.Text,this.LZMAP);
+						FileCompression.CompressFile(txtTempDir.Text+"\\"+ZipedFileName.Replace(".lzma",".fbk"),zip,(int)this.nudLZMA_D.Value,(int)this.nudLZMA_PB.Value,(int)this.nudLZMA_LCB.Value,(int)this.nudLZMA_LPB.Value,(int)this.nudLZMA_CM.Value,(int)this.nudLZMA_FB.Value,this.dudLZMA_MF.Text,this.LZMAP);
 						try
 						{
 							// Same cleanup as in the ZIP branch: the log goes beside the archive
@@ -460,7 +460,7 @@ namespace Insanity
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnGiveMeList_Click(object sender, System.EventArgs e)
 		{
 			GbakBackupInfoSelect P=new GbakBackupInfoSelect();
 			if(P.ShowDialog()==DialogResult.Cancel)
@@ -474,7 +474,7 @@ namespace Insanity
 			txtFBUser.Text=(string)R.Cells[1].Value;
 			txtFBPass.Text=Security.DecryptStr((string)R.Cells[2].Value,"ENCRYPTION_KEY_PLACEHOLDER");
 			cbFbPath.Text=(string)R.Cells[3].Value;
-		}//button1_Click
+		}//btnGiveMeList_Click
 		#endregion
 
 		/// <summary>
@@ -947,7 +947,7 @@ namespace Insanity
 			this.btnGiveMeList.TabIndex = 7;
 			this.toolTip1.SetToolTip(this.btnGiveMeList, "Показва списък с валидните конфигурации за Gbak");
 			this.btnGiveMeList.UseVisualStyleBackColor = true;
-			this.btnGiveMeList.Click += new System.EventHandler(this.button1_Click);
+			this.btnGiveMeList.Click += new System.EventHandler(this.btnGiveMeList_Click);
 			// 
 			// nudLZMA_CM
 			// 

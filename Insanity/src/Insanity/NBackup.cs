@@ -29,7 +29,7 @@ namespace Insanity
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Button btnFBD1;
         private System.Windows.Forms.TextBox txtBackUpName;
-        private System.Windows.Forms.NumericUpDown txtNUD;
+        private System.Windows.Forms.NumericUpDown nudLVL;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Button btnOFD;
         private System.Windows.Forms.Button btnExit;
@@ -108,7 +108,7 @@ namespace Insanity
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NBackup));
             this.groupBox6 = new System.Windows.Forms.GroupBox();
             this.cbFBNPath = new System.Windows.Forms.ComboBox();
-            this.txtNUD = new System.Windows.Forms.NumericUpDown();
+            this.nudLVL = new System.Windows.Forms.NumericUpDown();
             this.label3 = new System.Windows.Forms.Label();
             this.label21 = new System.Windows.Forms.Label();
             this.txtFBNPass = new System.Windows.Forms.TextBox();
@@ -164,7 +164,7 @@ namespace Insanity
             this.lblOutFileSize = new System.Windows.Forms.Label();
             this.lblInFileSize = new System.Windows.Forms.Label();
             this.groupBox6.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.txtNUD)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.nudLVL)).BeginInit();
             this.groupBox1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ep1)).BeginInit();
             this.groupBox2.SuspendLayout();
@@ -182,7 +182,7 @@ namespace Insanity
             // groupBox6
             // 
             this.groupBox6.Controls.Add(this.cbFBNPath);
-            this.groupBox6.Controls.Add(this.txtNUD);
+            this.groupBox6.Controls.Add(this.nudLVL);
             this.groupBox6.Controls.Add(this.label3);
             this.groupBox6.Controls.Add(this.label21);
             this.groupBox6.Controls.Add(this.txtFBNPass);
@@ -208,13 +208,13 @@ namespace Insanity
             this.toolTip1.SetToolTip(this.cbFBNPath, "Пълен път до базата, която да бъде архивирана");
             this.cbFBNPath.Validating += new System.ComponentModel.CancelEventHandler(this.cbFBNPath_Validating);
             // 
-            // txtNUD
+            // nudLVL
             // 
-            this.txtNUD.Location = new System.Drawing.Point(496, 58);
-            this.txtNUD.Maximum = new decimal(new int[] { 4, 0, 0, 0 });
-            this.txtNUD.Name = "txtNUD";
-            this.txtNUD.Size = new System.Drawing.Size(32, 20);
-            this.txtNUD.TabIndex = 8;
+            this.nudLVL.Location = new System.Drawing.Point(496, 58);
+            this.nudLVL.Maximum = new decimal(new int[] { 4, 0, 0, 0 });
+            this.nudLVL.Name = "nudLVL";
+            this.nudLVL.Size = new System.Drawing.Size(32, 20);
+            this.nudLVL.TabIndex = 8;
             // 
             // label3
             // 
@@ -307,7 +307,7 @@ namespace Insanity
             this.btnOFD.TabIndex = 16;
             this.toolTip1.SetToolTip(this.btnOFD, "Изважда диалог за избор на файл");
             this.btnOFD.UseVisualStyleBackColor = true;
-            this.btnOFD.Click += new System.EventHandler(this.txtOFD_Click);
+            this.btnOFD.Click += new System.EventHandler(this.btnOFD_Click);
             // 
             // txtBackUpName
             // 
@@ -787,7 +787,7 @@ namespace Insanity
             this.Load += new System.EventHandler(this.NBackup_Load);
             this.groupBox6.ResumeLayout(false);
             this.groupBox6.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.txtNUD)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.nudLVL)).EndInit();
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ep1)).EndInit();
@@ -836,7 +836,7 @@ namespace Insanity
 
         }
 
-        private void txtOFD_Click(object sender, EventArgs e)
+        private void btnOFD_Click(object sender, EventArgs e)
         {
             SaveFileDialog sfd = new SaveFileDialog();
 
@@ -924,7 +924,7 @@ namespace Insanity
                 FileInfo fi = new FileInfo(txtBackUpName.Text);
 
                 string FileName = txtBackUpName.Text;
-                string Options = "-U " + QuoteArg(txtFBNUser.Text) + " -P " + QuoteArg(txtFBNPass.Text) + " -B " + txtNUD.Value.ToString() + " \"" + cbFBNPath.Text;
+                string Options = "-U " + QuoteArg(txtFBNUser.Text) + " -P " + QuoteArg(txtFBNPass.Text) + " -B " + nudLVL.Value.ToString() + " \"" + cbFBNPath.Text;
                 string NFile = System.IO.Path.ChangeExtension(fi.Name, ".nbk");
 
                 if (rbNC.Checked)
