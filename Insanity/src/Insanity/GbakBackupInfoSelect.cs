@@ -16,8 +16,8 @@ namespace Insanity
     public class GbakBackupInfoSelect : Form
     {
         private System.ComponentModel.IContainer components = null;
-        private System.Windows.Forms.Button button2;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.Button btnSelect;
         private System.Windows.Forms.DataGridViewTextBoxColumn dgvcFB_Host;
         private System.Windows.Forms.DataGridViewTextBoxColumn dgvcFB_User;
         private System.Windows.Forms.DataGridViewTextBoxColumn dgvcFB_Pass;
@@ -29,12 +29,12 @@ namespace Insanity
             InitializeComponent();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnSelect_Click(object sender, EventArgs e)
         {
             DialogResult = DialogResult.OK;
         }
@@ -90,7 +90,7 @@ namespace Insanity
                     }
                     finally
                     {
-                        if (ChildKey != null) ((IDisposable)ChildKey).Dispose();
+                        if (ChildKey != null) ChildKey.Dispose();
                     }
                 }
             }
@@ -150,8 +150,8 @@ namespace Insanity
             this.dgvcFB_User = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dgvcFB_Pass = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dgvcFB_Path = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
+            this.btnSelect = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgvBackUpInfos)).BeginInit();
             this.SuspendLayout();
             // 
@@ -208,39 +208,39 @@ namespace Insanity
             this.dgvcFB_Path.ReadOnly = true;
             this.dgvcFB_Path.Width = 52;
             // 
-            // button2
+            // btnCancel
             // 
-            this.button2.Image = global::Insanity.Properties.Resources.delete_16x16;
-            this.button2.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.button2.Location = new System.Drawing.Point(441, 168);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(75, 22);
-            this.button2.TabIndex = 4;
-            this.button2.Text = "&Отказ";
-            this.button2.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.btnCancel.Image = global::Insanity.Properties.Resources.delete_16x16;
+            this.btnCancel.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnCancel.Location = new System.Drawing.Point(441, 168);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(75, 22);
+            this.btnCancel.TabIndex = 4;
+            this.btnCancel.Text = "&Отказ";
+            this.btnCancel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
-            // button1
+            // btnSelect
             // 
-            this.button1.Image = global::Insanity.Properties.Resources.CheckmarkGreen_16x16;
-            this.button1.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.button1.Location = new System.Drawing.Point(347, 168);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(75, 22);
-            this.button1.TabIndex = 3;
-            this.button1.Text = "&Избор";
-            this.button1.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnSelect.Image = global::Insanity.Properties.Resources.CheckmarkGreen_16x16;
+            this.btnSelect.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnSelect.Location = new System.Drawing.Point(347, 168);
+            this.btnSelect.Name = "btnSelect";
+            this.btnSelect.Size = new System.Drawing.Size(75, 22);
+            this.btnSelect.TabIndex = 3;
+            this.btnSelect.Text = "&Избор";
+            this.btnSelect.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.btnSelect.UseVisualStyleBackColor = true;
+            this.btnSelect.Click += new System.EventHandler(this.btnSelect_Click);
             // 
             // GbakBackupInfoSelect
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(528, 202);
-            this.Controls.Add(this.button2);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.btnSelect);
             this.Controls.Add(this.dgvBackUpInfos);
             this.KeyPreview = true;
             this.Name = "GbakBackupInfoSelect";

@@ -31,7 +31,7 @@ namespace Insanity
         private TextBox txtFB_Path;
         private Label label3;
         private TextBox txtFB_Host;
-        private Button button1;
+        private Button btnStart;
         private ToolTip toolTip1;
         private RadioButton rbReplace;
         private RadioButton rbCreateNew;
@@ -100,7 +100,7 @@ namespace Insanity
             K.Close();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnStart_Click(object sender, EventArgs e)
         {
             if (rbReplace.Checked)
             {
@@ -114,7 +114,7 @@ namespace Insanity
             // The restore runs on a worker thread so the dialog keeps pumping messages and the
             // size timer can tick. The chosen method disables the form and closes it when it
             // finishes.
-            Thread _t = cbInternal.Checked?_t = new Thread(this._RestoreInternal): _t = new Thread(this._Restore);
+            Thread _t = cbInternal.Checked ? new Thread(this._RestoreInternal) : new Thread(this._Restore);
             _t.Start();
 
         }
@@ -197,7 +197,7 @@ namespace Insanity
 
                 if (rbReplace.Checked)
                 {
-                    // -rep overwrites an existing database and -c creates a new one. button1_Click
+                    // -rep overwrites an existing database and -c creates a new one. btnStart_Click
                     // has already asked for confirmation when Replace is chosen.
                     GBAK_Args += " -rep";
                 }
@@ -346,7 +346,7 @@ namespace Insanity
                 csb.UserID = txtFB_User.Text;
                 csb.Password = txtFB_Pass.Text;
                 // The embedded client library is expected next to the executable.
-                csb.ClientLibrary = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath.ToString()), "fbembed.dll");
+                csb.ClientLibrary = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "fbembed.dll");
                 csb.ServerType = FirebirdSql.Data.FirebirdClient.FbServerType.Embedded;
 
                 FirebirdSql.Data.Services.FbRestore _restoreService = new FirebirdSql.Data.Services.FbRestore();
@@ -572,7 +572,7 @@ namespace Insanity
             this.cbDeactivateIndexes = new System.Windows.Forms.CheckBox();
             this.rbReplace = new System.Windows.Forms.RadioButton();
             this.rbCreateNew = new System.Windows.Forms.RadioButton();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnStart = new System.Windows.Forms.Button();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.gbTempFile = new System.Windows.Forms.GroupBox();
             this.txtTempFileSize = new System.Windows.Forms.TextBox();
@@ -878,19 +878,19 @@ namespace Insanity
                     " gbak.exe приключва");
             this.rbCreateNew.UseVisualStyleBackColor = true;
             // 
-            // button1
+            // btnStart
             // 
-            this.button1.Image = global::Insanity.Properties.Resources.OrangeArrow_16x16;
-            this.button1.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.button1.Location = new System.Drawing.Point(230, 232);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(73, 23);
-            this.button1.TabIndex = 7;
-            this.button1.Text = "&Започни";
-            this.button1.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.toolTip1.SetToolTip(this.button1, "Започва разпъването");
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnStart.Image = global::Insanity.Properties.Resources.OrangeArrow_16x16;
+            this.btnStart.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnStart.Location = new System.Drawing.Point(230, 232);
+            this.btnStart.Name = "btnStart";
+            this.btnStart.Size = new System.Drawing.Size(73, 23);
+            this.btnStart.TabIndex = 7;
+            this.btnStart.Text = "&Започни";
+            this.btnStart.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.toolTip1.SetToolTip(this.btnStart, "Започва разпъването");
+            this.btnStart.UseVisualStyleBackColor = true;
+            this.btnStart.Click += new System.EventHandler(this.btnStart_Click);
             // 
             // gbTempFile
             // 
@@ -931,7 +931,7 @@ namespace Insanity
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(530, 267);
             this.Controls.Add(this.gbTempFile);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnStart);
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.groupBox1);
             this.Controls.Add(this.btnOFD);
