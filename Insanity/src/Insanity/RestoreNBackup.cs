@@ -264,13 +264,13 @@ namespace Insanity
         }
         void btnNdb_Click(object sender, EventArgs e)
         {
-            SaveFileDialog ofd = new SaveFileDialog();
-            ofd.CheckPathExists = true;
-            ofd.Filter = @"Firebird database |*.fdb";
-            ofd.ValidateNames = true;
-            ofd.OverwritePrompt = true;
-            if (ofd.ShowDialog() == DialogResult.Cancel) return;
-            cbFBNPath.Text = ofd.FileName;
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.CheckPathExists = true;
+            sfd.Filter = @"Firebird database |*.fdb";
+            sfd.ValidateNames = true;
+            sfd.OverwritePrompt = true;
+            if (sfd.ShowDialog() == DialogResult.Cancel) return;
+            cbFBNPath.Text = sfd.FileName;
             // An existing database at the chosen path is removed only when the restore starts.
         }
         void btnRestore_Click(object sender, EventArgs e)
@@ -283,7 +283,7 @@ namespace Insanity
             }
             // The unpacking and restore run off the UI thread so the form keeps painting. The form
             // is disabled so the fields read by the worker cannot change during the run.
-            Thread NB = new Thread(CreateBackUp);
+            Thread NB = new Thread(RestoreBackUp);
             this.Enabled = false;
             NB.Start();            
             MessageBox.Show(this, @"Започнах разархивирането", "Инфо", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -297,7 +297,7 @@ namespace Insanity
         {
             return "\"" + value.Replace("\"", "\\\"") + "\"";
         }
-        void CreateBackUp()
+        void RestoreBackUp()
         {
             try
             {

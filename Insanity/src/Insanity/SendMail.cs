@@ -34,7 +34,7 @@ namespace Insanity
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.TextBox txtUser;
         private System.Windows.Forms.Button btnExit;
-        private System.Windows.Forms.Button btnUpload;
+        private System.Windows.Forms.Button btnSend;
 		private System.Windows.Forms.Button btnFBD;
 		private System.Windows.Forms.TextBox txtTempDir;
 		private System.Windows.Forms.Label label7;
@@ -100,7 +100,7 @@ namespace Insanity
 			this.txtFrom = new System.Windows.Forms.TextBox();
 			this.label3 = new System.Windows.Forms.Label();
 			this.btnExit = new System.Windows.Forms.Button();
-			this.btnUpload = new System.Windows.Forms.Button();
+			this.btnSend = new System.Windows.Forms.Button();
 			this.btnFBD = new System.Windows.Forms.Button();
 			this.txtTempDir = new System.Windows.Forms.TextBox();
 			this.label7 = new System.Windows.Forms.Label();
@@ -292,18 +292,18 @@ namespace Insanity
 			this.btnExit.UseVisualStyleBackColor = true;
 			this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
 			// 
-			// btnUpload
+			// btnSend
 			// 
-			this.btnUpload.Image = global::Insanity.Properties.Resources.OrangeArrow_16x16;
-			this.btnUpload.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.btnUpload.Location = new System.Drawing.Point(292, 413);
-			this.btnUpload.Name = "btnUpload";
-			this.btnUpload.Size = new System.Drawing.Size(73, 23);
-			this.btnUpload.TabIndex = 29;
-			this.btnUpload.Text = "&Започни";
-			this.btnUpload.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.btnUpload.UseVisualStyleBackColor = true;
-			this.btnUpload.Click += new System.EventHandler(this.btnUpload_Click);
+			this.btnSend.Image = global::Insanity.Properties.Resources.OrangeArrow_16x16;
+			this.btnSend.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.btnSend.Location = new System.Drawing.Point(292, 413);
+			this.btnSend.Name = "btnSend";
+			this.btnSend.Size = new System.Drawing.Size(73, 23);
+			this.btnSend.TabIndex = 29;
+			this.btnSend.Text = "&Започни";
+			this.btnSend.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.btnSend.UseVisualStyleBackColor = true;
+			this.btnSend.Click += new System.EventHandler(this.btnSend_Click);
 			// 
 			// btnFBD
 			// 
@@ -635,7 +635,7 @@ namespace Insanity
 			this.Controls.Add(this.gbRecompression);
 			this.Controls.Add(this.gbLZMA);
 			this.Controls.Add(this.btnExit);
-			this.Controls.Add(this.btnUpload);
+			this.Controls.Add(this.btnSend);
 			this.Controls.Add(this.groupBox1);
 			this.Controls.Add(this.txtTo);
 			this.Controls.Add(this.label2);
@@ -692,7 +692,7 @@ namespace Insanity
             }
         }
 
-        private void btnUpload_Click(object sender, System.EventArgs e)
+        private void btnSend_Click(object sender, System.EventArgs e)
         {
             
             // A send is only started inside the try below. If an exception is thrown, the dialog
