@@ -204,7 +204,7 @@ public class FormTests
             F.Show();
             Find<ComboBox>(F, "cbFBNPath").Text = Db;
             Find<TextBox>(F, "txtFBNPass").Text = TestEnv.Pass;
-            Find<NumericUpDown>(F, "txtNUD").Value = Lvl;
+            Find<NumericUpDown>(F, "nudLVL").Value = Lvl;
             Find<RadioButton>(F, Mode).Checked = true;
             Find<NumericUpDown>(F, "nudZip").Value = ZipLevel;
             Find<TextBox>(F, "txtBackUpName").Text = Archive;
@@ -328,7 +328,7 @@ public class FormTests
             Assert.Empty(Answers.Captions);
             Find<ComboBox>(F, "cbFBNPath").Text = Dir + "restored.fdb";
             Find<TextBox>(F, "txtFBNPass").Text = TestEnv.Pass;
-            TestEnv.Call(F, "CreateBackUp");
+            TestEnv.Call(F, "RestoreBackUp");
             Assert.True(F.IsDisposed);
         }
         Assert.Equal(new[] { "a", "row0", "row1", "row2" }, TestEnv.Names(Dir + "restored.fdb"));
@@ -341,7 +341,7 @@ public class FormTests
             F.Show();
             Find<TextBox>(F, "txtNBKlvl1").Text = "n/a";
             Find<ComboBox>(F, "cbFBNPath").Text = Dir + "gap.fdb";
-            TestEnv.Call(F, "CreateBackUp");
+            TestEnv.Call(F, "RestoreBackUp");
             Assert.True(F.IsDisposed);
         }
         Assert.True(Files.All(File.Exists));
@@ -374,7 +374,7 @@ public class FormTests
         {
             F.Show();
             Find<ComboBox>(F, "cbFBNPath").Text = Dir + "manual.fdb";
-            TestEnv.Call(F, "CreateBackUp");
+            TestEnv.Call(F, "RestoreBackUp");
             Assert.True(F.IsDisposed);
             Assert.Equal(new[] { "Предупреждение", "Необработена грешка" }, Answers.Captions);
         }
@@ -387,7 +387,7 @@ public class FormTests
         {
             F.Show();
             Find<TextBox>(F, "txtServer").Text = Server;
-            TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
+            TestEnv.Call(F, "btnSend_Click", null, EventArgs.Empty);
             TestEnv.WaitFor(() => F.IsDisposed, 30);
             return Answers.Captions.ToArray();
         }
@@ -421,7 +421,7 @@ public class FormTests
         {
             F.Show();
             Find<TextBox>(F, "txtTo").Text = "";
-            TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
+            TestEnv.Call(F, "btnSend_Click", null, EventArgs.Empty);
             Assert.Equal(new[] { "Необработена грешка" }, Answers.Captions);
         }
     }
@@ -492,7 +492,7 @@ public class FormTests
             Find<RadioButton>(F, "rbZIP").Checked = true;
             Find<Button>(F, "btnFBD").PerformClick();
             Assert.Equal(Home + "/", Find<TextBox>(F, "txtTempDir").Text);
-            TestEnv.Call(F, "btnUpload_Click", null, EventArgs.Empty);
+            TestEnv.Call(F, "btnSend_Click", null, EventArgs.Empty);
             TestEnv.WaitFor(() => F.IsDisposed, 30);
             Assert.Equal(new[] { "Успех!" }, Answers.Captions);
         }
@@ -516,7 +516,7 @@ public class FormTests
             OnDialogsThread.Add(!D.InvokeRequired);
             if (D is SendMail)
                 Find<TextBox>(D, "txtServer").Text = "127.0.0.1";
-            Find<Button>(D, "btnUpload").PerformClick();
+            Find<Button>(D, D is SendMail ? "btnSend" : "btnUpload").PerformClick();
         }))
         using (GbakBackUp F = new GbakBackUp())
         {

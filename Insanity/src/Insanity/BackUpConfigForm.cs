@@ -61,7 +61,7 @@ namespace Insanity
         private System.Windows.Forms.RadioButton rbTimespan;
         private System.Windows.Forms.DateTimePicker dtpEnd;
         private System.Windows.Forms.DateTimePicker dtpStart;
-        private System.Windows.Forms.ComboBox cb1;
+        private System.Windows.Forms.ComboBox cbIncType;
         private System.Windows.Forms.TextBox txtInc;
         private System.Windows.Forms.Label label8;
         private System.Windows.Forms.Label label6;
@@ -139,7 +139,7 @@ namespace Insanity
             this.rbTimespan = new System.Windows.Forms.RadioButton();
             this.dtpEnd = new System.Windows.Forms.DateTimePicker();
             this.dtpStart = new System.Windows.Forms.DateTimePicker();
-            this.cb1 = new System.Windows.Forms.ComboBox();
+            this.cbIncType = new System.Windows.Forms.ComboBox();
             this.txtInc = new System.Windows.Forms.TextBox();
             this.label8 = new System.Windows.Forms.Label();
             this.label6 = new System.Windows.Forms.Label();
@@ -392,7 +392,7 @@ namespace Insanity
             this.tabPage2.Controls.Add(this.btnRem);
             this.tabPage2.Controls.Add(this.btnChange);
             this.tabPage2.Controls.Add(this.gbAutoGen);
-            this.tabPage2.Controls.Add(this.cb1);
+            this.tabPage2.Controls.Add(this.cbIncType);
             this.tabPage2.Controls.Add(this.txtInc);
             this.tabPage2.Controls.Add(this.label8);
             this.tabPage2.Controls.Add(this.label6);
@@ -701,19 +701,19 @@ namespace Insanity
             this.dtpStart.TabIndex = 13;
             this.dtpStart.Value = new System.DateTime(2007, 7, 6, 0, 0, 0, 0);
             // 
-            // cb1
+            // cbIncType
             // 
-            this.cb1.FormattingEnabled = true;
-            this.cb1.Items.AddRange(new object[] {
+            this.cbIncType.FormattingEnabled = true;
+            this.cbIncType.Items.AddRange(new object[] {
             "%",
             "B",
             "KB",
             "MB"});
-            this.cb1.Location = new System.Drawing.Point(464, 23);
-            this.cb1.Name = "cb1";
-            this.cb1.Size = new System.Drawing.Size(57, 21);
-            this.cb1.TabIndex = 28;
-            this.cb1.Text = "%";
+            this.cbIncType.Location = new System.Drawing.Point(464, 23);
+            this.cbIncType.Name = "cbIncType";
+            this.cbIncType.Size = new System.Drawing.Size(57, 21);
+            this.cbIncType.TabIndex = 28;
+            this.cbIncType.Text = "%";
             // 
             // txtInc
             // 
@@ -878,7 +878,7 @@ namespace Insanity
             {
                 FbConnectionStringBuilder csBuilder = new FbConnectionStringBuilder();
                 csBuilder.DataSource = txtFbServer.Text;
-                csBuilder.Port = int.Parse(nudFbPort.Value.ToString());
+                csBuilder.Port = (int)nudFbPort.Value;
                 csBuilder.UserID = txtFbUser.Text;
                 csBuilder.Password = txtFbPass.Text;
                 csBuilder.Pooling = false;
@@ -988,7 +988,7 @@ namespace Insanity
                 lvi.SubItems.Add(cbFTP.Checked ? "1" : "0");
                 lvi.SubItems.Add(cbFS.Checked ? "1" : "0");
                 lvi.Name = lvi.Text;
-            SortLB();
+            SortTimes();
         }
 
         private void btnChange_Click(object sender, EventArgs e)
@@ -1009,7 +1009,7 @@ namespace Insanity
                 lvi.SubItems[2].Text = cbFTP.Checked ? "1" : "0";
                 lvi.SubItems[3].Text = cbFS.Checked ? "1" : "0";
                 lvi.Name = lvi.Text;
-            SortLB();
+            SortTimes();
         }
 
         private void btnRem_Click(object sender, EventArgs e)
@@ -1090,19 +1090,19 @@ namespace Insanity
             {
                 gbAutoGen.Enabled = true;
                 lvTimes.EndUpdate();
-                SortLB();
+                SortTimes();
             }
         }
 
         private delegate void VoidCallback();
 
-        private void SortLB()
+        private void SortTimes()
         {
-            // SortLB may be called from the AutoGen thread, so it marshals the sort to the UI
+            // SortTimes may be called from the AutoGen thread, so it marshals the sort to the UI
             // thread.
             if (this.InvokeRequired)
             {
-                VoidCallback vc = new VoidCallback(SortLB);
+                VoidCallback vc = new VoidCallback(SortTimes);
                 this.Invoke(vc);
             }
             else
@@ -1212,7 +1212,7 @@ namespace Insanity
                 dgvLimits[1, 5].Value = (long.Parse(Reg.GetValue("N_AvailableSpace4", 100 * 1048576).ToString()) / 1048576).ToString();
 
                 txtInc.Text = Reg.GetValue("ExpectedIncrease", 2).ToString();
-                cb1.Text = Reg.GetValue("ExpectedIncreaseType", "%").ToString();
+                cbIncType.Text = Reg.GetValue("ExpectedIncreaseType", "%").ToString();
             }
         }
 
@@ -1274,7 +1274,7 @@ namespace Insanity
                 Reg.SetValue("N_AvailableSpace4", long.Parse(dgvLimits[1, 5].Value.ToString()) * 1048576, RegistryValueKind.QWord);
 
                 Reg.SetValue("ExpectedIncrease", int.Parse(txtInc.Text), RegistryValueKind.DWord);
-                Reg.SetValue("ExpectedIncreaseType", cb1.Text, RegistryValueKind.String);
+                Reg.SetValue("ExpectedIncreaseType", cbIncType.Text, RegistryValueKind.String);
                 // ConfigVer marks the layout of the values written here as version 1.
                 Reg.SetValue("ConfigVer", 1, RegistryValueKind.DWord);
 
@@ -1353,7 +1353,7 @@ namespace Insanity
             {
                 FbConnectionStringBuilder csBuilder = new FbConnectionStringBuilder();
                 csBuilder.DataSource = txtFbServer.Text;
-                csBuilder.Port = int.Parse(nudFbPort.Value.ToString());
+                csBuilder.Port = (int)nudFbPort.Value;
                 csBuilder.UserID = txtFbUser.Text;
                 csBuilder.Password = txtFbPass.Text;
                 csBuilder.Pooling = false;

@@ -103,13 +103,13 @@ namespace Insanity
             PercentAll = System.Convert.ToInt32(((double)SumUsedSpace / (double)SumAvailableSpace) * 100.00);
             if (PercentAll > 100) { PercentAll = 100; }
             
-            lblAvailableGbak.Text = lannoLio.Formats.AbsSize((Double)AvailableSpace[0]);
-            lblAvailableLVL0.Text = lannoLio.Formats.AbsSize((Double)AvailableSpace[1]);
-            lblAvailableLVL1.Text = lannoLio.Formats.AbsSize((Double)AvailableSpace[2]);
-            lblAvailableLVL2.Text = lannoLio.Formats.AbsSize((Double)AvailableSpace[3]);
-            lblAvailableLVL3.Text = lannoLio.Formats.AbsSize((Double)AvailableSpace[4]);
-            lblAvailableLVL4.Text = lannoLio.Formats.AbsSize((Double)AvailableSpace[5]);
-            lblAvailableLVLALL.Text = lannoLio.Formats.AbsSize((Double)SumAvailableSpace);
+            lblAvailableGbak.Text = lannoLio.Formats.AbsSize(AvailableSpace[0]);
+            lblAvailableLVL0.Text = lannoLio.Formats.AbsSize(AvailableSpace[1]);
+            lblAvailableLVL1.Text = lannoLio.Formats.AbsSize(AvailableSpace[2]);
+            lblAvailableLVL2.Text = lannoLio.Formats.AbsSize(AvailableSpace[3]);
+            lblAvailableLVL3.Text = lannoLio.Formats.AbsSize(AvailableSpace[4]);
+            lblAvailableLVL4.Text = lannoLio.Formats.AbsSize(AvailableSpace[5]);
+            lblAvailableLVLALL.Text = lannoLio.Formats.AbsSize(SumAvailableSpace);
 
             lblUsedGbak.Text =  Percent[0].ToString() + " %";
             lblFreeGbak.Text = (100 - Percent[0]).ToString() + " %";
